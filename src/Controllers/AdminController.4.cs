@@ -147,7 +147,7 @@ namespace SchoolManagementSystem.Controllers
 
         public ActionResult EditGroup(string Id)
         {
-            ExamGroupSubject cur = examGroupSubjectDB.GetGroupById(Convert.ToInt32(Id));
+            List<GroupSubjectViewModel> cur = examGroupSubjectDB.GetGroupById(Convert.ToInt32(Id));
             return View(cur);
         }
 

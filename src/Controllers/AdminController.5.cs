@@ -9,13 +9,9 @@ using System.Net.Mail;
 
 namespace SchoolManagementSystem.Controllers
 {
-    public class AdminController : Controller
+    public partial class AdminController : Controller
     {
         //Controler For Student admin Dashboard Action Methods
-        ClassDB classDB = new ClassDB();
-        GradeDB gradeDB = new GradeDB();
-        ExamDB examDB = new ExamDB();
-        GradeFeeDB gradeFeeDB = new GradeFeeDB();
 
 
         #region Exam Management

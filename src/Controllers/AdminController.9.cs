@@ -4,8 +4,6 @@ using System.Web.Mvc;
 using SchoolManagementSystem.Models;
 using Newtonsoft.Json;
 using SendGrid;
-using SendGrid.Helpers.Mail;
-using Microsoft.Ajax.Utilities;
 
 namespace SchoolManagementSystem.Controllers
 {

@@ -178,8 +178,42 @@ namespace SchoolManagementSystem.Models
         }
 
 
-        
+        /// <summary>
+        /// Builds rows only for students of the class with an attendance record on this date,
+        /// decoding the stored P, A and L codes like GetEmpMarkedAttendence.
+        /// </summary>
+        internal List<AttendenceViewModel> GetMarkedAttendence(int classId, DateTime date)
+        {
+            var markedAtt = (from att in DB.StudentAttendences
+                             join std in DB.Students on
+                             att.StudentId equals std.Id
+                             where att.ClassId == classId && att.Date == date
+                             select new { std, Present = att.Attendance }).ToList()
+                             .Select(x => new
+                             {
+                                 StudentId = x.std.Id,
+                                 StudentName = x.std.FirstName + " " + x.std.SecondName + " " + x.std.ThirdName + " " + x.std.FourthName,
+                                 x.Present
+                             });
 
+            var list = new List<AttendenceViewModel>();
 
+            foreach (var item in markedAtt)
+            {
+                var studentLeave = new StudentLeavesDB().GetStudentLeave(item.StudentId, classId, date);
+
+                list.Add(new AttendenceViewModel
+                {
+                    StudentId = item.StudentId,
+                    StudentName = item.StudentName,
+                    Present = item.Present.Equals("P"),
+                    Late = item.Present.Equals("L"),
+                    Leave = studentLeave != null,
+                    LeaveReason = studentLeave != null ? studentLeave.Reason : null
+                });
+            }
+
+            return list;
+        }
     }
 }

@@ -143,13 +143,12 @@ namespace SchoolManagementSystem.Models
 
         internal List<GroupSubjectViewModel> GetGroupById(int id)
         {
-            List<GroupSubjectViewModel> list = new List<GroupSubjectViewModel>();
-            
+            List<GroupSubjectViewModel> list =
                 (from gr in Db.ExamGroupSubjects
                  join subj in Db.GroupSubjects on gr.Id equals subj.GroupId
                  where gr.Id == id
-                 select new { GroupName = gr.Name, GroupId = gr.Id, subjects = subj }).ToList();
-            // The query result is never assigned, so the returned list is always empty.
+                 select new { GroupName = gr.Name, GroupId = gr.Id, subjects = subj }).ToList()
+                 .Select(x => new GroupSubjectViewModel { GroupName = x.GroupName, GroupId = x.GroupId, subjects = x.subjects }).ToList();
             return list;
 
         }

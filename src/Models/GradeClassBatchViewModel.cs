@@ -21,14 +21,14 @@ namespace SchoolManagementSystem.Models
         public int? CurrentStudentCount { get; set; }
 
 
-        public List<GradeClassBatchViewModel> GetAllGradeClassBatchViewModel()
+        public List<GradeClassBatchViewModel> GetAllGradeClassBatchViewModelByGradeId(int gradeId)
         {
             
-            // The joins match grade Id to class Id and class Id to batch Id, so a row appears only
-            // where all three share the same number.
+            // Classes of one grade, each with its batch; a class without a batch is left out.
             var gradeClassBatch = (from grade in DB.Grades
-                                   join clas in DB.Classes on grade.Id equals clas.Id
-                                   join batch in DB.Batches on clas.Id equals batch.Id
+                                   join clas in DB.Classes on grade.Id equals clas.GradeId
+                                   join batch in DB.Batches on clas.BatchId equals batch.Id
+                                   where grade.Id == gradeId
                                    select new {GradeId = grade.Id, GradeName = grade.Name,ClassId=clas.Id,ClassName= clas.ClassName,BatchName = batch.Name, Section=clas.Section,CurrentStudentCount=clas.CurrentStudentCount }).ToList();
             var gradeClassBatchViewModelList = new List<GradeClassBatchViewModel>();
             foreach (var item in gradeClassBatch)
