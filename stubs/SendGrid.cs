@@ -1,9 +1,11 @@
 // Stand-in for SendGrid's old v6 client (SendGrid.SendGridMessage, SendGrid.Web), which is not
 // served; only the members Models/Email.cs calls. It delivers for real through
 // System.Net.Mail.SmtpClient, which Web.config's system.net/mailSettings points at a pickup folder
-// under App_Data (one .eml file a message). The embedded image goes in as an inline attachment
+// under App_Data (one .eml file a message; a relative folder is taken from the site's root). The embedded image goes in as an inline attachment
 // under its content id, since Mono's SmtpClient drops LinkedResources when it writes to a folder.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Mail;
 using System.Net.Mime;
 using System.Threading.Tasks;
@@ -46,6 +48,10 @@ namespace SendGrid
                 using (var mail = new MailMessage())
                 using (var client = new SmtpClient())
                 {
+                    if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(client.PickupDirectoryLocation))
+                        client.PickupDirectoryLocation = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, client.PickupDirectoryLocation);
+                    if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                        Directory.CreateDirectory(client.PickupDirectoryLocation);
                     mail.From = message.From;
                     message.To.ForEach(mail.To.Add);
                     mail.Subject = message.Subject;
