@@ -359,7 +359,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditBatch(Batch b)
         {
             batchDB.EditBatches(b);
-            return View("ListAllBatch");
+            return RedirectToAction("ListAllBatch");
         }
         #endregion
 

@@ -18,7 +18,7 @@ namespace SchoolManagementSystem.Models
                       " &Mobiles=" + sMobiles;
             try
             {
-                string url = "http://rest.dreamsms.net/sms";
+                string url = System.Configuration.ConfigurationManager.AppSettings["SmsGatewayUrl"];
                 HttpWebRequest oRequest = WebRequest.Create(url) as HttpWebRequest;
                 oRequest.Method = "POST";
                 oRequest.ContentType = "application/x-www-form-urlencoded";
