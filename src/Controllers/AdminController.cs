@@ -112,6 +112,7 @@ namespace SchoolManagementSystem.Controllers
                     && filePath.Length > folder.Length
                     && filePath.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
                 {
+                    Directory.CreateDirectory(folder);
                     File.SaveAs(filePath);
                     studentDB.AddStudentByCSV(fileName);
                 }

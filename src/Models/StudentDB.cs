@@ -83,7 +83,7 @@ namespace SchoolManagementSystem.Models
         /// <param name="Name">Name of student CSV file</param>
         internal void AddStudentByCSV(string Name)
         {
-            string baseDir = Path.GetFullPath(@"~/App_Data/Files/");
+            string baseDir = Path.GetFullPath(System.Web.Hosting.HostingEnvironment.MapPath("~/App_Data/Files/"));
             if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 baseDir += Path.DirectorySeparatorChar;
