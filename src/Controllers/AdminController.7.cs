@@ -20,7 +20,7 @@ namespace SchoolManagementSystem.Controllers
             employee = employeeDB.SearchEmployee(employee);
             if (employee == null)
             {
-                TempData["Error"] = "No Student Found";
+                TempData["Error"] = "No Employee Found";
                 return RedirectToAction("GrantEmployeeLeave");
             }
             return RedirectToAction("ShowEmployeeToGrantLeave", new { employeeId = employee.Id });
@@ -152,7 +152,7 @@ namespace SchoolManagementSystem.Controllers
             }
             else
             {
-                TempData["Message"] = "Leave cannot be Approved";
+                TempData["Message"] = "Leave cannot be Rejected";
             }
             return RedirectToAction("ShowAllStudentsLeaveRequests");
         }

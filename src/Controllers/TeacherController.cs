@@ -191,9 +191,10 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult RequestForLeave(EmployeeLeave leave)
         {
+            leave.EmployeeId=(int)Session["UserId"];
+            ModelState.Remove("EmployeeId");
             if(ModelState.IsValid)
             {
-                leave.EmployeeId=(int)Session["UserId"];
                 new EmployeeLeavesDB().GrantEmployeeLeave(leave);
                 TempData["Message"]="leave Granted";
                 return RedirectToAction("RequestForLeave");

@@ -27,8 +27,8 @@ namespace SchoolManagementSystem.Models
                      join std in DB.Students on leav.StudentId equals std.Id
                      where leav.LeaveStart <= todayDate && leav.LeaveEnd >= todayDate
                      && leav.Status==null
-                     select new { LeaveId = leav.Id, StudentId = std.Id, StudentName = std.FirstName +
-                     std.SecondName + std.ThirdName + std.FirstName, LeaveReason = leav.Reason, LeaveDiscriptioin = leav.Discription,
+                     select new { LeaveId = leav.Id, StudentId = std.Id, StudentName = std.FirstName + " " +
+                     std.SecondName + " " + std.ThirdName + " " + std.FourthName, LeaveReason = leav.Reason, LeaveDiscriptioin = leav.Discription,
                          LeaveStatus = leav.StatusDiscription, LeaveFrom = leav.LeaveStart, leav.LeaveEnd}).ToList();
 
 
@@ -70,8 +70,8 @@ namespace SchoolManagementSystem.Models
                              {
                                  LeaveId = leav.Id,
                                  StudentId = std.Id,
-                                 StudentName = std.FirstName +
-                          std.SecondName + std.ThirdName + std.FirstName,
+                                 StudentName = std.FirstName + " " +
+                          std.SecondName + " " + std.ThirdName + " " + std.FourthName,
                                  LeaveReason = leav.Reason,
                                  LeaveDiscriptioin = leav.Discription,
                                  LeaveStatus = leav.StatusDiscription,
@@ -113,8 +113,8 @@ namespace SchoolManagementSystem.Models
                              {
                                  LeaveId = leav.Id,
                                  StudentId = std.Id,
-                                 StudentName = std.FirstName +
-                          std.SecondName + std.ThirdName + std.FirstName,
+                                 StudentName = std.FirstName + " " +
+                          std.SecondName + " " + std.ThirdName + " " + std.FourthName,
                                  LeaveReason = leav.Reason,
                                  LeaveDiscriptioin = leav.Discription,
                                  LeaveStatus = leav.StatusDiscription,
