@@ -198,6 +198,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditExam(Exam exam)
         {
+            examDB.UpdateExam(exam);
             Session["EGrade"] = gradeDB.GetGradeById(exam.GradeId).Name;
             Session["EGradeId"] = exam.GradeId;
             Session["ExamId"] = exam.Id;

@@ -21,9 +21,8 @@ namespace SchoolManagementSystem.Models
                 // The group is saved first so its Id exists before child rows point at it.
                 Db.ExamGroupSubjects.Add(obj);
                 Db.SaveChanges();
-                // Reloads by ExamId and takes the first match, so when an exam already has several
-                // groups the children may attach to a group other than the one just added.
-                ExamGroupSubject grada = Db.ExamGroupSubjects.Where(x => x.ExamId == obj.ExamId).FirstOrDefault();
+                // The children attach to the group just added (SaveChanges has set obj.Id).
+                ExamGroupSubject grada = obj;
                 GroupSubject gs;
                 foreach (var item in ct)
                 {
