@@ -72,9 +72,7 @@ namespace SchoolManagementSystem.Controllers
             // Reading TempData marks the value for removal, so it is stored again under a new key
             // to survive one more redirect.
             TempData["GradeId1"] = gradeId;
-            // The new class id is looked up by name after the insert, so class names are expected
-            // to be unique.
-            return RedirectToAction("AssignSubjectsToTeacher",new { classId = classDB.GetClassIdByName(class1.ClassName) });
+            return RedirectToAction("AssignSubjectsToTeacher",new { classId = class1.Id });
         }
 
 
@@ -147,7 +145,7 @@ namespace SchoolManagementSystem.Controllers
             // With no students selected, the same page is shown again for the same grade and
             // class.
             int gradeId = (int)Session["gradeId"];
-            return RedirectToAction("/AddStudentsInClass", new { gradeId = gradeId, classId = (int)Session["classId"] });
+            return RedirectToAction("AddStudentsInClass", new { gradeId = gradeId, classId = (int)Session["classId"] });
         }
 
 

@@ -218,7 +218,7 @@ namespace SchoolManagementSystem.Controllers
          The id is the class id that the results will get reloaded with. */
         public ActionResult DeleteSubjectTeacherInClass(int id)
         {
-            //id is returned by Delete() method from classSubjectTeacherDB model
+            //Delete() returns the deleted row's class id
             int cid = classSubjectTeacherDB.Delete(id);
             return RedirectToAction("ViewAllSubjectTeacherInClass", new { id = cid });
         }

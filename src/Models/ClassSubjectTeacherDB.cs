@@ -65,9 +65,10 @@ namespace SchoolManagementSystem.Models
         internal int Delete(int id)
         {
             ClassSubjectTeacher cst = DB.ClassSubjectTeachers.Where(x => x.Id == id).FirstOrDefault();
+            int classId = (int)cst.ClassId;
             DB.ClassSubjectTeachers.Remove(cst);
             DB.SaveChanges();
-            return cst.Id;
+            return classId;
         }
 
         /// <summary>

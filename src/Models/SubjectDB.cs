@@ -142,7 +142,7 @@ namespace SchoolManagementSystem.Models
             // filtering.
             string gradeName = new GradeDB().GetGradeNameById(gradeId);
 
-            students = DB.Students.Where(x => x.Grade.Equals(gradeName) && x.ClassId == classId).ToList();
+            students = DB.Students.Where(x => x.Grade.Equals(gradeName) && x.ClassId == null).ToList();
 
             return students;
 
