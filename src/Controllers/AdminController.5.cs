@@ -168,6 +168,8 @@ namespace SchoolManagementSystem.Controllers
                 }
                 ViewBag.Date = dt;
                 ViewBag.ClassId = classId;
+                if (new StudentAttendenceDB().IsAlreadyMarked(classId, dt))
+                    return View("EditAttendence", new AttendenceViewModel().GetMarkedAttendence(classId, dt));
                 List<AttendenceViewModel>  al = new AttendenceViewModel().GetAttendanceViewModelByClassId(classId, dt);
                 return View("MarkAttendence", al);
             }

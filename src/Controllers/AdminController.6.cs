@@ -37,6 +37,8 @@ namespace SchoolManagementSystem.Controllers
             }
             TempData["ClassId"] = classId;
             TempData["Date"] = Date;
+            this.ViewBag.ClassId = classId;
+            this.ViewBag.Date = Date;
             List<AttendenceViewModel> Att = new AttendenceViewModel().GetMarkedAttendence(classId, Date);
             return View("EditAttendence", Att);
         }
@@ -182,15 +184,15 @@ namespace SchoolManagementSystem.Controllers
             else
             {
                 DateTime Date = DateTime.Parse(Request["Date"]);
+                TempData["Date"] = Date;
                 List<AttendenceViewModel> Att = new AttendenceViewModel().GetEmpMarkedAttendence(Date);
                 return View("ViewEmpAttendence",Att);
             }
         }
         public ActionResult ViewEmpAttendence()
         {
-            int ClassId = (int)TempData["ClassId"];
             DateTime Date = (DateTime)TempData["Date"];
-            List<AttendenceViewModel> Att = new AttendenceViewModel().GetMarkedAttendence(ClassId, Date);
+            List<AttendenceViewModel> Att = new AttendenceViewModel().GetEmpMarkedAttendence(Date);
             return View(Att);
         }
 
@@ -206,7 +208,7 @@ namespace SchoolManagementSystem.Controllers
             if(Request["Date"] == null)
             {
                 TempData["Error"] = "No Date Selected";
-                return RedirectToAction("EditEmpAttendenceSelectDateClass");
+                return RedirectToAction("EditEmpAttendenceSelectDate");
             }
             DateTime Date = DateTime.Parse(Request["Date"]);
             ViewBag.Date = Date;
@@ -218,7 +220,7 @@ namespace SchoolManagementSystem.Controllers
         {
             DateTime Date = (DateTime)TempData["Date"];
             ViewBag.Date = Date;
-            List<AttendenceViewModel> Att = null;
+            List<AttendenceViewModel> Att = new AttendenceViewModel().GetEmpMarkedAttendence(Date);
             return View(Att);
         }
         [HttpPost]

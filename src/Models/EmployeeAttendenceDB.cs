@@ -27,9 +27,9 @@ namespace SchoolManagementSystem.Models
 
                 emp.EmployeeId = item.Id;
 
-                // Id matching is a substring test on the text, so id 1 also matches "12"; the late
-                // check runs last, so late wins over present.
-                if (presents.Contains("" + item.Id))
+                // Whole ids are matched in the comma list; the late check runs last, so late wins
+                // over present.
+                if (presents.Split(',').Contains("" + item.Id))
                 {
                     emp.Attendance = "P";
                 }
@@ -38,7 +38,7 @@ namespace SchoolManagementSystem.Models
                     emp.Attendance = "A";
                 }
 
-                if (lates.Contains("" + item.Id))
+                if (lates.Split(',').Contains("" + item.Id))
                 {
                     emp.Attendance = "L";
                 }
@@ -59,7 +59,7 @@ namespace SchoolManagementSystem.Models
 
             foreach (var item in stdList)
             {
-                if (presentEmployees.Contains("" + item.EmployeeId))
+                if (presentEmployees.Split(',').Contains("" + item.EmployeeId))
                 {
                     item.Attendance = "P";
                 }
@@ -68,7 +68,7 @@ namespace SchoolManagementSystem.Models
                     item.Attendance = "A";
                 }
 
-                if (lateEmployees.Contains("" + item.EmployeeId))
+                if (lateEmployees.Split(',').Contains("" + item.EmployeeId))
                 {
                     item.Attendance = "L";
                 }

@@ -23,9 +23,8 @@ namespace SchoolManagementSystem.Models
                 attendance.ClassId = classId;
                 attendance.StudentId = std.Id;
 
-                // The match is a substring test on the whole string, so id 1 also matches when
-                // "12" is listed; a pupil found in neither string is marked absent.
-                if (ids.Contains(std.Id + ""))
+                // Whole ids are matched in the comma list; a pupil found in neither list is marked absent.
+                if (ids.Split(',').Contains(std.Id + ""))
                 {
                     attendance.Attendance = "P";
                 }
@@ -35,7 +34,7 @@ namespace SchoolManagementSystem.Models
                 }
 
                 // Late is checked after present, so a pupil in both strings ends as "L".
-                if (lates.Contains(std.Id + ""))
+                if (lates.Split(',').Contains(std.Id + ""))
                 {
                     attendance.Attendance = "L";
                 }
@@ -55,7 +54,7 @@ namespace SchoolManagementSystem.Models
             foreach (var std in list)
             {
 
-                if (presentStudents.Contains(std.StudentId + ""))
+                if (presentStudents.Split(',').Contains(std.StudentId + ""))
                 {
                     std.Attendance = "P";
                 }
@@ -64,7 +63,7 @@ namespace SchoolManagementSystem.Models
                     std.Attendance = "A";
                 }
 
-                if (lateStudents.Contains(std.StudentId + ""))
+                if (lateStudents.Split(',').Contains(std.StudentId + ""))
                 {
                     std.Attendance = "L";
                 }
