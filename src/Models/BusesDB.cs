@@ -15,6 +15,7 @@ namespace SchoolManagementSystem.Models
 
         public void AddNewBus(Bus bus)
         {
+            bus.CurrentNoOfStudents = 0;
             DB.Buses.Add(bus);
             DB.SaveChanges();
         }
@@ -91,9 +92,7 @@ namespace SchoolManagementSystem.Models
         internal void AddNewStudent(int busId)
         {
             Bus b = DB.Buses.Find(busId);
-            // When the count is null, null plus one stays null, so the count never starts from an
-            // empty value.
-            b.CurrentNoOfStudents = b.CurrentNoOfStudents + 1;
+            b.CurrentNoOfStudents = (b.CurrentNoOfStudents ?? 0) + 1;
             DB.SaveChanges();
         }
     }

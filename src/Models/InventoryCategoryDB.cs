@@ -73,8 +73,8 @@ namespace SchoolManagementSystem.Models
         internal int GetCategoryIdByName(string categName)
         {
             // The match is a case-insensitive substring, so the first category whose name contains
-            // the text wins; with no match, FirstOrDefault yields null and reading Id throws.
-            return DB.InventoryCategories.FirstOrDefault(x => x.CategoryName.ToUpper().Contains(categName.ToUpper())).Id;
+            // the text wins; with no match the id is 0.
+            return DB.InventoryCategories.Where(x => x.CategoryName.ToUpper().Contains(categName.ToUpper())).Select(x => x.Id).FirstOrDefault();
         }
     }
 }

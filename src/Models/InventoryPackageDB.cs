@@ -112,8 +112,7 @@ namespace SchoolManagementSystem.Models
         }
 
         /// <summary>
-        /// Returns null both when the package is missing and when any item has exactly zero stock;
-        /// a negative quantity does not count as out of stock here.
+        /// Returns null when the package is missing; items with no stock left are listed too.
         /// </summary>
         public List<InventoryItem> GetAllItemsInPackage(int packageId)
         {
@@ -126,18 +125,7 @@ namespace SchoolManagementSystem.Models
             var arr = package.ItemList.Split(new[] { ',' });
             foreach (var item in arr)
             {
-                // This loads the item twice, once for the quantity and once for the entity, each
-                // time through a new context.
-                var quant = new InventoryItemDB().GetItemsQuantity(int.Parse(item));
-                
-                if (quant == 0)
-                {
-                    return null;
-                }
-                else
-                {
-                    list.Add(new InventoryItemDB().GetItemById(int.Parse(item)));
-                }
+                list.Add(new InventoryItemDB().GetItemById(int.Parse(item)));
             }
             return list;
         }
