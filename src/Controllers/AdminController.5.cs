@@ -103,7 +103,7 @@ namespace SchoolManagementSystem.Controllers
             StudentCompleteFeeStructureViewModel studCompFeeVM = cDB.GetStudentCompleteFee(student);
             if (studCompFeeVM == null)
             {
-                TempData["Message"] = "Unable to find Student Specified";
+                TempData["Error"] = "Unable to find Student Specified";
                 return RedirectToAction("SubmitStudentFee");
             }
             return View("StudentCompleteFee", studCompFeeVM);
@@ -112,7 +112,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult SubmitStudentComplete(StudentCompleteFeeStructureViewModel obj)
         {
-            if (obj != null && Request["DueDate"] != null)
+            if (obj != null && !string.IsNullOrEmpty(Request["DueDate"]))
             {
                 DateTime dueDate = DateTime.Parse(Request["DueDate"]);
                 CommonDB cDB = new CommonDB();

@@ -283,10 +283,11 @@ namespace SchoolManagementSystem.Models
                         ClassName = item.ClassName,
                         BatchId = item.BatchId
                     };
-                    // Takes the first exam found for the class's grade; if that grade has no exam,
-                    // FirstOrDefault gives null, the .Id read throws, and the catch below ends the
-                    // whole list at the classes already added.
-                    var qm = new {ExamId= DB.Exams.Where(y => y.GradeId == clas.GradeId).FirstOrDefault().Id };
+                    // Takes the first exam found for the class's grade; a class whose grade has no
+                    // exam is left out.
+                    var exam = DB.Exams.Where(y => y.GradeId == clas.GradeId).FirstOrDefault();
+                    if (exam == null) continue;
+                    var qm = new {ExamId= exam.Id };
                     Models.ViewModelClasses.PublishExamViewModel temp = new Models.ViewModelClasses.PublishExamViewModel();
                     temp.Name = clas.GradeName + " (" + clas.ClassName + ")";
                         // Find returns null for a missing batch, so a class with no valid BatchId

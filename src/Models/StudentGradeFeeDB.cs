@@ -34,7 +34,7 @@ namespace SchoolManagementSystem.Models
                         discount = (double)SubGradeFee.Discount;
                     }
 
-                    SubGradeFee.RemainingAmount = SubGradeFee.RemainingAmount - studentGradeFee.Paid 
+                    SubGradeFee.RemainingAmount = SubGradeFee.GradeFee.Amount - SubGradeFee.Paid 
                         - discount;
                     SubGradeFee.DueDate = nextDueDate; 
                     #endregion
