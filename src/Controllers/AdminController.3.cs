@@ -339,7 +339,9 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditUserPassword(Employee emp)
         {
-            employeeDB.EditEmployee(emp);
+            Employee user = employeeDB.GetEmployee(emp.Id);
+            user.Password = emp.Password;
+            employeeDB.EditEmployee(user);
             TempData["Message"] = "User password updated ssuccessfully.";
             return RedirectToAction("ListAllUsers");
         }

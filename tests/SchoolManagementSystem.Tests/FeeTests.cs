@@ -16,15 +16,11 @@ namespace SchoolManagementSystem.Tests
             this.site = site;
         }
 
-        string Insert(string sql)
-        {
-            return site.Sql(sql + " SELECT last_insert_rowid();");
-        }
 
         string[] GradeStudentAndFee(Client admin, string amount)
         {
-            string grade = Insert($"INSERT INTO Grades(Name) VALUES('G{u}');");
-            string student = Insert($"INSERT INTO Students(FirstName, Grade, GradeId, UserName) VALUES('Ali', 'G{u}', {grade}, 'ali{u}');");
+            string grade = site.Insert($"INSERT INTO Grades(Name) VALUES('G{u}');");
+            string student = site.Insert($"INSERT INTO Students(FirstName, Grade, GradeId, UserName) VALUES('Ali', 'G{u}', {grade}, 'ali{u}');");
             admin.Post("/Admin/AddFeeBreakDownsInGrade", "gradeFeeList[0].GradeId", grade, "gradeFeeList[0].Title", "Tuition", "gradeFeeList[0].Amount", amount);
             return new[] { grade, student, site.Sql($"SELECT Id FROM StudentGradeFees WHERE StudentId = {student};") };
         }
@@ -70,7 +66,7 @@ namespace SchoolManagementSystem.Tests
         {
             var admin = site.Admin();
             string[] ids = GradeStudentAndFee(admin, "700");
-            string paid = Insert($"INSERT INTO Students(FirstName, Grade, GradeId, UserName) VALUES('Sara', 'G{u}', {ids[0]}, 'sara{u}');");
+            string paid = site.Insert($"INSERT INTO Students(FirstName, Grade, GradeId, UserName) VALUES('Sara', 'G{u}', {ids[0]}, 'sara{u}');");
             site.Sql($"INSERT INTO StudentGradeFees(StudentId, GradeFeeId, RemainingAmount, Paid) SELECT {paid}, GradeFeeId, 0, 700 FROM StudentGradeFees WHERE Id = {ids[2]};");
 
             string list = admin.Get("/Admin/ShowAllDefaulters");

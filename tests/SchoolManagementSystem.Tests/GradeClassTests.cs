@@ -15,25 +15,21 @@ namespace SchoolManagementSystem.Tests
             this.site = site;
         }
 
-        string Insert(string sql)
-        {
-            return site.Sql(sql + " SELECT last_insert_rowid();");
-        }
 
         [Fact]
         public void WizardSetsUpAGradeWithSubjectsClassTeachersAndStudents()
         {
-            string math = Insert("INSERT INTO Subjects (Name, Code) VALUES ('Wizard Math', 'WM1');");
-            string poetry = Insert("INSERT INTO Subjects (Name, Code) VALUES ('Wizard Poetry', 'WP1');");
-            string batch = Insert("INSERT INTO Batches (Name) VALUES ('Wizard Batch');");
-            string teacher = Insert("INSERT INTO Employees (FullName, Gender, Category, Status) VALUES ('Wanda Wise', 'Female', 'Academic', 1);");
+            string math = site.Insert("INSERT INTO Subjects (Name, Code) VALUES ('Wizard Math', 'WM1');");
+            string poetry = site.Insert("INSERT INTO Subjects (Name, Code) VALUES ('Wizard Poetry', 'WP1');");
+            string batch = site.Insert("INSERT INTO Batches (Name) VALUES ('Wizard Batch');");
+            string teacher = site.Insert("INSERT INTO Employees (FullName, Gender, Category, Status) VALUES ('Wanda Wise', 'Female', 'Academic', 1);");
             var admin = site.Admin();
 
             admin.Post("/Admin/AddNewGrade2", "GradeName", "Wizard Grade", "GradeMaxStudent", "30");
             string grade = site.Sql("SELECT Id FROM Grades WHERE Name = 'Wizard Grade';");
             Assert.Equal("/Admin/AddSubjectsInGrade?gradeName=Wizard%20Grade&gradeId=" + grade, admin.Url);
-            string amal = Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Amal', 'Wizard Grade', " + grade + ");");
-            string badr = Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Badr', 'Wizard Grade', " + grade + ");");
+            string amal = site.Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Amal', 'Wizard Grade', " + grade + ");");
+            string badr = site.Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Badr', 'Wizard Grade', " + grade + ");");
 
             admin.Post("/Admin/AddSubjectsInGrade2", "gradeName", "Wizard Grade",
                 "gs[0].SubjectId", math, "gs[0].LecsPerWeek", "5", "gs[1].SubjectId", poetry, "gs[1].LecsPerWeek", "3");
@@ -54,10 +50,10 @@ namespace SchoolManagementSystem.Tests
         [Fact]
         public void ClassAddedToAGradeIsListedThereAndItsEditShows()
         {
-            string batch = Insert("INSERT INTO Batches (Name) VALUES ('Class Batch');");
-            string other = Insert("INSERT INTO Grades (Name) VALUES ('Other Grade');");
+            string batch = site.Insert("INSERT INTO Batches (Name) VALUES ('Class Batch');");
+            string other = site.Insert("INSERT INTO Grades (Name) VALUES ('Other Grade');");
             site.Sql("INSERT INTO Classes (GradeId, ClassName) VALUES (" + other + ", 'Rose');");
-            string grade = Insert("INSERT INTO Grades (Name) VALUES ('Class Grade');");
+            string grade = site.Insert("INSERT INTO Grades (Name) VALUES ('Class Grade');");
             var admin = site.Admin();
 
             admin.Post("/Admin/AddNewClass2", "gradeName", grade);
@@ -75,11 +71,11 @@ namespace SchoolManagementSystem.Tests
         [Fact]
         public void SubjectTeacherChangedShowsInTheClassListAndDeletedLeavesIt()
         {
-            string cls = Insert("INSERT INTO Classes (ClassName) VALUES ('Teach Class');");
-            string subject = Insert("INSERT INTO Subjects (Name, Code) VALUES ('Teach Chemistry', 'TC1');");
-            string first = Insert("INSERT INTO Employees (FullName, Category) VALUES ('Tariq First', 'Academic');");
-            string second = Insert("INSERT INTO Employees (FullName, Category) VALUES ('Tala Second', 'Academic');");
-            string row = Insert("INSERT INTO ClassSubjectTeachers (ClassId, SubjectId, TeacherId) VALUES (" + cls + ", " + subject + ", " + first + ");");
+            string cls = site.Insert("INSERT INTO Classes (ClassName) VALUES ('Teach Class');");
+            string subject = site.Insert("INSERT INTO Subjects (Name, Code) VALUES ('Teach Chemistry', 'TC1');");
+            string first = site.Insert("INSERT INTO Employees (FullName, Category) VALUES ('Tariq First', 'Academic');");
+            string second = site.Insert("INSERT INTO Employees (FullName, Category) VALUES ('Tala Second', 'Academic');");
+            string row = site.Insert("INSERT INTO ClassSubjectTeachers (ClassId, SubjectId, TeacherId) VALUES (" + cls + ", " + subject + ", " + first + ");");
             var admin = site.Admin();
 
             Assert.Contains("Tariq First", admin.Get("/Admin/EditSubjectTeacherInClass/" + row));

@@ -14,16 +14,12 @@ namespace SchoolManagementSystem.Tests
             this.site = site;
         }
 
-        string Insert(string sql)
-        {
-            return site.Sql(sql + " SELECT last_insert_rowid();");
-        }
 
         [Fact]
         public void CategoryAndAnItemInItAreListed()
         {
             var admin = site.Admin();
-            string grade = Insert("INSERT INTO Grades (Name) VALUES ('Grade I1');");
+            string grade = site.Insert("INSERT INTO Grades (Name) VALUES ('Grade I1');");
             admin.Post("/Admin/AddInventoryCateogry", "CategoryName", "Stationery I1");
             Assert.Contains("<td>Stationery I1</td>", admin.Get("/Admin/ListAllInventoryCategories"));
             string category = site.Sql("SELECT Id FROM InventoryCategories WHERE CategoryName = 'Stationery I1';");
@@ -39,10 +35,10 @@ namespace SchoolManagementSystem.Tests
         public void PackageIsListedWithItsItems()
         {
             var admin = site.Admin();
-            string grade = Insert("INSERT INTO Grades (Name) VALUES ('Grade I2');");
-            string category = Insert("INSERT INTO InventoryCategories (CategoryName) VALUES ('Books I2');");
-            string book = Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Reader I2', " + category + ", " + grade + ", 5, 8, 3);");
-            string atlas = Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Atlas I2', " + category + ", " + grade + ", 7, 12, 3);");
+            string grade = site.Insert("INSERT INTO Grades (Name) VALUES ('Grade I2');");
+            string category = site.Insert("INSERT INTO InventoryCategories (CategoryName) VALUES ('Books I2');");
+            string book = site.Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Reader I2', " + category + ", " + grade + ", 5, 8, 3);");
+            string atlas = site.Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Atlas I2', " + category + ", " + grade + ", 7, 12, 3);");
             Assert.Contains("Atlas I2", admin.Get("/Admin/GetAllItemsInGrade/" + grade));
 
             admin.Post("/Admin/CreateInventoryPackage2", "GradeId", grade, "PackageName", "Starter I2", "items", book, "items", atlas,
@@ -56,10 +52,10 @@ namespace SchoolManagementSystem.Tests
         public void OrderIsPendingAndLowersTheStock()
         {
             var admin = site.Admin();
-            string grade = Insert("INSERT INTO Grades (Name) VALUES ('Grade I3');");
-            Insert("INSERT INTO Students (FirstName, GradeId) VALUES ('Imran', " + grade + ");");
-            string category = Insert("INSERT INTO InventoryCategories (CategoryName) VALUES ('Bags I3');");
-            string item = Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Bag I3', " + category + ", " + grade + ", 20, 31, 2);");
+            string grade = site.Insert("INSERT INTO Grades (Name) VALUES ('Grade I3');");
+            site.Insert("INSERT INTO Students (FirstName, GradeId) VALUES ('Imran', " + grade + ");");
+            string category = site.Insert("INSERT INTO InventoryCategories (CategoryName) VALUES ('Bags I3');");
+            string item = site.Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Bag I3', " + category + ", " + grade + ", 20, 31, 2);");
 
             admin.Get("/Admin/OrderInventoryItem/" + item);
 

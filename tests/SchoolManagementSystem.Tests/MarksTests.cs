@@ -17,22 +17,18 @@ namespace SchoolManagementSystem.Tests
             this.site = site;
         }
 
-        string Insert(string sql)
-        {
-            return site.Sql(sql + " SELECT last_insert_rowid();");
-        }
 
         [Fact]
         public void MarksEnteredComeBackBySubjectAndByClass()
         {
-            string grade = Insert($"INSERT INTO Grades(Name) VALUES('G{u}');");
-            string batch = Insert($"INSERT INTO Batches(Name) VALUES('B{u}');");
-            string cls = Insert($"INSERT INTO Classes(GradeId, ClassName, BatchId) VALUES({grade}, 'A', {batch});");
-            string maths = Insert($"INSERT INTO Subjects(Name) VALUES('Maths{u}');");
+            string grade = site.Insert($"INSERT INTO Grades(Name) VALUES('G{u}');");
+            string batch = site.Insert($"INSERT INTO Batches(Name) VALUES('B{u}');");
+            string cls = site.Insert($"INSERT INTO Classes(GradeId, ClassName, BatchId) VALUES({grade}, 'A', {batch});");
+            string maths = site.Insert($"INSERT INTO Subjects(Name) VALUES('Maths{u}');");
             site.Sql($"INSERT INTO GradeSubjects(SubjectId, GradeId, LecsPerWeek) VALUES({maths}, {grade}, 4);");
-            string exam = Insert($"INSERT INTO Exams(Name, GradeId, BatchId) VALUES('Mid{u}', {grade}, {batch});");
-            string[] formats = { Insert($"INSERT INTO MarksFormats(Name, TotalMarks, ExamId) VALUES('Theory', 60, {exam});"), Insert($"INSERT INTO MarksFormats(Name, TotalMarks, ExamId) VALUES('Practical', 40, {exam});") };
-            string[] students = { Insert($"INSERT INTO Students(FirstName, GradeId, ClassId) VALUES('Ali', {grade}, {cls});"), Insert($"INSERT INTO Students(FirstName, GradeId, ClassId) VALUES('Sara', {grade}, {cls});") };
+            string exam = site.Insert($"INSERT INTO Exams(Name, GradeId, BatchId) VALUES('Mid{u}', {grade}, {batch});");
+            string[] formats = { site.Insert($"INSERT INTO MarksFormats(Name, TotalMarks, ExamId) VALUES('Theory', 60, {exam});"), site.Insert($"INSERT INTO MarksFormats(Name, TotalMarks, ExamId) VALUES('Practical', 40, {exam});") };
+            string[] students = { site.Insert($"INSERT INTO Students(FirstName, GradeId, ClassId) VALUES('Ali', {grade}, {cls});"), site.Insert($"INSERT INTO Students(FirstName, GradeId, ClassId) VALUES('Sara', {grade}, {cls});") };
 
             var admin = site.Admin();
             Assert.Contains($"SelectSubjectAndExam?ClassId={cls}&amp;GradeId={grade}", admin.Get("/Admin/MarksSelectClass"));
@@ -62,11 +58,11 @@ namespace SchoolManagementSystem.Tests
         [Fact]
         public void ChangeExamStatusFlipsTheStatusShownByPublishResult()
         {
-            string grade = Insert($"INSERT INTO Grades(Name) VALUES('P{u}');");
-            string batch = Insert($"INSERT INTO Batches(Name) VALUES('B{u}');");
-            string cls = Insert($"INSERT INTO Classes(GradeId, ClassName, BatchId) VALUES({grade}, 'A', {batch});");
-            string exam = Insert($"INSERT INTO Exams(Name, GradeId, BatchId) VALUES('Final', {grade}, {batch});");
-            string publish = Insert($"INSERT INTO ExamPublsihs(ClassId, ExamId, BatchId, Publsih) VALUES({cls}, {exam}, {batch}, 0);");
+            string grade = site.Insert($"INSERT INTO Grades(Name) VALUES('P{u}');");
+            string batch = site.Insert($"INSERT INTO Batches(Name) VALUES('B{u}');");
+            string cls = site.Insert($"INSERT INTO Classes(GradeId, ClassName, BatchId) VALUES({grade}, 'A', {batch});");
+            string exam = site.Insert($"INSERT INTO Exams(Name, GradeId, BatchId) VALUES('Final', {grade}, {batch});");
+            string publish = site.Insert($"INSERT INTO ExamPublsihs(ClassId, ExamId, BatchId, Publsih) VALUES({cls}, {exam}, {batch}, 0);");
             string row = $"<td>P{u} (A)</td><td>B{u}</td><td>";
 
             var admin = site.Admin();

@@ -91,6 +91,12 @@ namespace SchoolManagementSystem.Tests
             return output.Trim();
         }
 
+        /// <summary>Runs an INSERT on the site's database and returns the new row's id.</summary>
+        public string Insert(string sql)
+        {
+            return Sql(sql + " SELECT last_insert_rowid();");
+        }
+
         /// <summary>A client signed in as the seeded Admin.</summary>
         public Client Admin()
         {
