@@ -233,8 +233,8 @@ namespace SchoolManagementSystem.Models
                     temp.GradeName = item.Name;
                     temp.ClassId = item.ClassId;
                     temp.ClassName = item.ClassName;
-                    // Throws on a class with a null BatchId; the catch then returns the rows
-                    // collected before it.
+                    // A class with no batch is left out (its exams are found by grade and batch).
+                    if (item.BatchId == null) continue;
                     temp.BatchId = item.BatchId.Value;
                     classes.Add(temp);
 
