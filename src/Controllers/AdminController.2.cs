@@ -52,7 +52,7 @@ namespace SchoolManagementSystem.Controllers
             {
                 ViewBag.gradeName = gradeName;
                 ViewBag.gradeId = gradeId;
-                Session["gradeId"] = gradeId;
+                Session["gradeId"] = Convert.ToInt32(gradeId);
                 ViewBag.batchList = batchDB.GetBatchSelectList();
             }
             catch (Exception)

@@ -157,7 +157,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult MarkAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] != null && Request["Date"] != null)
+            if (Request["ClassId"] != null && !string.IsNullOrEmpty(Request["Date"]))
             {
                 classId = Convert.ToInt32(Request["ClassId"]);
                 DateTime dt = DateTime.Parse(Request["Date"]);
@@ -212,7 +212,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult ViewAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] != null && Request["Date"] != null)
+            if (Request["ClassId"] != null && !string.IsNullOrEmpty(Request["Date"]))
             {
                 classId = Convert.ToInt32(Request["ClassId"]);
                 DateTime dt = DateTime.Parse(Request["Date"]);

@@ -21,7 +21,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || Request["Date"] == null)
+            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"]))
             {
                 TempData["Error"] = "Wrong Class or Date Selected";
                 return RedirectToAction("EditAttendenceSelectDateClass");
@@ -123,7 +123,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult MarkEmpAttendenceSelectDateClass2()
         {
-            if(Request["Date"] == null)
+            if(string.IsNullOrEmpty(Request["Date"]))
             {
                TempData["Error"] = "No Date Selected";
                 return RedirectToAction("MarkEmpAttendenceSelectDateClass");
@@ -176,7 +176,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult ViewEmpAttendenceSelectDateClass2()
         {
-            if (Request["Date"] == null)
+            if (string.IsNullOrEmpty(Request["Date"]))
             {
                 TempData["Error"] = "No Date Selected";
                 return RedirectToAction("ViewEmpAttendenceSelectDateClass");
@@ -205,7 +205,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditEmpAttendenceSelectDateClass2()
         {
-            if(Request["Date"] == null)
+            if(string.IsNullOrEmpty(Request["Date"]))
             {
                 TempData["Error"] = "No Date Selected";
                 return RedirectToAction("EditEmpAttendenceSelectDate");

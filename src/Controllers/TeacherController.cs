@@ -38,7 +38,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult MarkAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || Request["Date"] == null) 
+            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong Class Or Date Provided";
                 return RedirectToAction("MarkAttendenceSelectDateClass");
@@ -95,7 +95,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult ViewAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || Request["Date"] == null) 
+            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong class or Date Provided";
                 return RedirectToAction("ViewAttendenceSelectDateClass");
@@ -131,7 +131,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || Request["Date"] == null) 
+            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong Class or Date Selected";
                 return RedirectToAction("EditAttendenceSelectDateClass");

@@ -50,7 +50,7 @@ namespace SchoolManagementSystem.Models
 
                                 join emp in DB.Employees on leav.EmployeeId equals emp.Id
 
-                               where  (leav.LeaveStart <= todayDate && leav.LeaveEnd >= todayDate && (leav.Status == null || leav.Status != true ))
+                               where  (leav.LeaveStart <= todayDate && leav.LeaveEnd >= todayDate && leav.Status == null)
 
                                select new
 

@@ -14,8 +14,8 @@ namespace SchoolManagementSystem.Models
                       "UserName=" + sUserName +
                       "&Password=" + sPassword +
                       "&SenderName=" + sSenserName +
-                      "&Message=" + sMessage +
-                      " &Mobiles=" + sMobiles;
+                      "&Message=" + WebUtility.UrlEncode(sMessage) +
+                      " &Mobiles=" + WebUtility.UrlEncode(sMobiles);
             try
             {
                 string url = System.Configuration.ConfigurationManager.AppSettings["SmsGatewayUrl"];

@@ -26,7 +26,7 @@ namespace SchoolManagementSystem.Models
                 if (item.Paid != null)
                 {
                     sFee.Mode = item.Mode;
-                    sFee.Paid = item.Paid;
+                    sFee.Paid = (sFee.Paid ?? 0) + item.Paid;
                     // A null RemainingAmount stays null after subtraction, since lifted arithmetic
                     // on nullable doubles gives null.
                     sFee.RemainingAmount = sFee.RemainingAmount - item.Paid;

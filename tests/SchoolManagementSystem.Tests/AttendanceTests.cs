@@ -51,6 +51,7 @@ namespace SchoolManagementSystem.Tests
             Assert.Contains("<td>Present</td>", Row(view, "Marka2"));
             Assert.Contains("<td>Late</td>", Row(view, "Marka3"));
             Assert.Contains("action=\"/Admin/EditAttendence\"", admin.Post("/Admin/MarkAttendenceSelectDateClass2", "ClassId", c[0], "Date", Day(3)));
+            Assert.Contains("Wrong Class Or Date Provided", admin.Post("/Admin/MarkAttendenceSelectDateClass2", "ClassId", c[0], "Date", ""));
         }
 
         [Fact]
@@ -105,6 +106,7 @@ namespace SchoolManagementSystem.Tests
             string[] e = NewStaff("Stama");
             admin.Post("/Admin/MarkEmpAttendence", "Date", Day(40), "Present", e[1], "Late", e[2]);
 
+            Assert.Contains("No Date Selected", admin.Post("/Admin/ViewEmpAttendenceSelectDateClass2", "Date", ""));
             string view = admin.Post("/Admin/ViewEmpAttendenceSelectDateClass2", "Date", Day(40));
             Assert.Contains("<td>Absent</td>", Row(view, "Stama1"));
             Assert.Contains("<td>Present</td>", Row(view, "Stama2"));

@@ -108,10 +108,11 @@ namespace SchoolManagementSystem.Tests
             db.SaveChanges();
 
             new StudentSpecificFeeDB().UpdateStudentSpecificFee(new StudentSpecificFee { Id = own.Id, Paid = 50 }, DateTime.Today);
+            new StudentSpecificFeeDB().UpdateStudentSpecificFee(new StudentSpecificFee { Id = own.Id, Paid = 150 }, DateTime.Today);
 
             StudentInvoiceViewModel row = new StudentInvoiceViewModel().GetAllStudentsInvoice().Single();
-            Assert.Equal(450, row.RemainingAmount);
-            Assert.Equal(50, row.Paid);
+            Assert.Equal(300, row.RemainingAmount);
+            Assert.Equal(200, row.Paid);
         }
     }
 }

@@ -61,6 +61,7 @@ namespace SchoolManagementSystem.Tests
             string cls = site.Sql("SELECT Id FROM Classes WHERE GradeId = " + grade + ";");
             Assert.Equal("/Admin/AssignSubjectsToTeacher?classId=" + cls, admin.Url);
             Assert.Contains("<td>Rose</td><td>Noon</td><td>Class Batch</td>", admin.Get("/Admin/ViewAllClassesInGrade/" + grade));
+            admin.Get("/Admin/AddClassInGrade?gradeName=Class%20Grade&gradeId=" + grade);
 
             Assert.Contains("value=\"Rose\"", admin.Get("/Admin/EditClass/" + cls));
             string list = admin.Post("/Admin/EditClass", "Id", cls, "ClassName", "Tulip", "Section", "Dusk", "BatchId", batch);

@@ -53,6 +53,7 @@ namespace SchoolManagementSystem.Tests
             string leaveId = site.Sql("SELECT Id FROM EmployeeLeaves WHERE Reason = 'Salma wedding';");
             admin.Post("/Admin/RejectLeaveRequest", "LeaveId", leaveId, "StatusDiscriptioin", "Short of staff");
             Assert.Contains("Short of staff", admin.Get("/Admin/ShowAllRejectedLeaveRequests"));
+            Assert.DoesNotContain("Salma wedding", admin.Get("/Admin/ShowAllEmployeesLeaveRequests"));
             Assert.DoesNotContain("Salma wedding", admin.Get("/Admin/ShowAllAccecptedLeaveRequests"));
         }
 

@@ -22,7 +22,7 @@ namespace SchoolManagementSystem.Tests
             site.Sql("INSERT INTO Students (FirstName, FourthName, Email, MobileNumber, FatherName) VALUES ('Ziad', 'Notify', 'ziad@example.com', '0577000001', 'Karim Notify'), ('Yara', 'Notify', 'yara@example.com', '0577000002', 'Fadi Notify');");
             string[] ids = site.Sql("SELECT Id FROM Students WHERE FourthName = 'Notify' ORDER BY Id;").Split('\n');
 
-            site.Admin().Post("/Admin/Notifications", "message", "Trip: {{student.fullname}}, child of {{parent.Name}}.", "email", "1", "sms", "1",
+            site.Admin().Post("/Admin/Notifications", "message", "Trip: {{student.fullname}}, child of {{parent.Name}}. Fees & books.", "email", "1", "sms", "1",
                 "student", "1", "students", ids[0], "students", ids[1]);
 
             var mails = site.Mails().Where(m => m.Contains("Trip: ")).ToArray();
@@ -32,8 +32,8 @@ namespace SchoolManagementSystem.Tests
             Assert.All(mails, m => Assert.Contains("content-id: <my_image>", m.ToLowerInvariant()));
             var sms = site.Sms().Where(l => l.Contains("Trip: ")).ToArray();
             Assert.Equal(2, sms.Length);
-            Assert.Contains(sms, l => l.Contains("to 0577000001 ") && l.EndsWith("Trip: Ziad Notify, child of Karim Notify."));
-            Assert.Contains(sms, l => l.Contains("to 0577000002 ") && l.EndsWith("Trip: Yara Notify, child of Fadi Notify."));
+            Assert.Contains(sms, l => l.Contains("to 0577000001 ") && l.EndsWith("Trip: Ziad Notify, child of Karim Notify. Fees & books."));
+            Assert.Contains(sms, l => l.Contains("to 0577000002 ") && l.EndsWith("Trip: Yara Notify, child of Fadi Notify. Fees & books."));
         }
 
         [Fact]

@@ -31,8 +31,9 @@ namespace SchoolManagementSystem.Tests
             string u = Guid.NewGuid().ToString("N").Substring(0, 6);
             string[] ids = GradeWithSubjects(u);
             var admin = site.Admin();
-            admin.Post("/Admin/CreateNewCard", "Name", "Quarter " + u, "Type", "Quarter", "GradeId", ids[0], "BatchId", ids[1], "StartDate", "2025-01-10", "EndDate", "2025-03-20");
+            string format = admin.Post("/Admin/CreateNewCard", "Name", "Quarter " + u, "Type", "Quarter", "GradeId", ids[0], "BatchId", ids[1], "StartDate", "2025-01-10", "EndDate", "2025-03-20");
             Assert.Equal("/Admin/FormatCard", admin.Url);
+            Assert.DoesNotContain("ct[1]", format);
             admin.Post("/Admin/FormatCard", "ct[0].Name", "Quiz", "ct[0].TotalMarks", "20", "ct[0].PassingP", "40", "ct[0].Type", "Termwork",
                 "ct[1].Name", "Final", "ct[1].TotalMarks", "80", "ct[1].PassingP", "50", "ct[1].Type", "Exam");
             admin.Post("/Admin/EditHeadings", "GradeHeading", "Letter", "GradeColor", "yellow", "GradeStatus", "1", "ExamsHeading", "Hidden column");
