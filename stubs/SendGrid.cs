@@ -29,10 +29,10 @@ namespace SendGrid
             To.Add(address);
         }
 
-        /// <summary>Attaches the file at path (a "~/" path is the site's, or the program folder's outside a site) under the content id cid.</summary>
+        /// <summary>Attaches the file at path (a "~/" path is the site's) under the content id cid.</summary>
         public void EmbedImage(string path, string cid)
         {
-            Images[cid] = !path.StartsWith("~") ? path : HostingEnvironment.IsHosted ? HostingEnvironment.MapPath(path) : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.Substring(2));
+            Images[cid] = !path.StartsWith("~") ? path : HostingEnvironment.MapPath(path);
         }
     }
 
@@ -50,10 +50,8 @@ namespace SendGrid
                 using (var mail = new MailMessage())
                 using (var client = new SmtpClient())
                 {
-                    // Mono's SmtpClient does not read system.net/mailSettings itself; outside a site the
-                    // program's own config file is opened, since a test host's ConfigurationManager skips it.
-                    var settings = (SmtpSection)(HostingEnvironment.IsHosted ? ConfigurationManager.GetSection("system.net/mailSettings/smtp")
-                        : ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).GetSection("system.net/mailSettings/smtp"));
+                    // Mono's SmtpClient does not read system.net/mailSettings itself.
+                    var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
                     client.DeliveryMethod = settings.DeliveryMethod;
                     client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
                     if (client.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory && !Path.IsPathRooted(client.PickupDirectoryLocation))

@@ -4,8 +4,7 @@ using System.ComponentModel.DataAnnotations;
 namespace SchoolManagementSystem.Models
 {
     /// <summary>
-    /// A Quantity of 0 is valid input, which is the value that GetAllItemsInPackage treats as out
-    /// of stock.
+    /// A Quantity of 0 is valid input.
     /// </summary>
     public class InventoryItemMetaDeta 
     {

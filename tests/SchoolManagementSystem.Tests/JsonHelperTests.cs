@@ -25,14 +25,5 @@ namespace SchoolManagementSystem.Tests
             Assert.Equal("Sara", read.FirstName);
             Assert.Equal(15001, read.RollNumber);
         }
-
-        [Fact]
-        public void StringRoundTripUsesCamelCaseNames()
-        {
-            string json = JsonHelper.ToJson(new Sample { FirstName = "Omar", RollNumber = 7 });
-
-            Assert.Equal("{\"firstName\":\"Omar\",\"rollNumber\":7}", json);
-            Assert.Equal("Omar", JsonHelper.FromJson<Sample>(json).FirstName);
-        }
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using SchoolManagementSystem.Models;
 using Xunit;
 
 namespace SchoolManagementSystem.Tests
@@ -39,20 +36,14 @@ namespace SchoolManagementSystem.Tests
         [Fact]
         public void ParentPlaceholdersAreFilledFromTheChosenStudent()
         {
-            TestDatabase.Fresh();
-            string content = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Content");
-            Directory.CreateDirectory(content);
-            File.Copy(Path.Combine(TestDatabase.Root, "src/Content/Al_Torroto.png"), Path.Combine(content, "Al_Torroto.png"), true);
-            string father = "Father " + Path.GetRandomFileName().Replace(".", "");
-            var student = new Student { FirstName = "Maya", FourthName = "Odeh", FatherName = father, FatherEmail = "father@example.com", FatherMobile = "0588000001", MotherName = "Rana" };
-            var students = new StudentDB();
-            students.AddStudent(student);
+            string id = site.Insert("INSERT INTO Students (FirstName, FourthName, UserName, FatherName, FatherEmail, FatherMobile, MotherName) VALUES ('Maya', 'Odeh', 'maya.odeh', 'Samir Odeh', 'samir@example.com', '0588000001', 'Rana');");
 
-            students.SendParentById("Dear {{parent.Name}} ({{parent.mobile}}), {{student.fullname}} and {{parent.mother.name}}: sign in as {{parent.login_info}}.", new[] { student.Id.ToString() }, 0);
+            site.Admin().Post("/Admin/Notifications", "message", "Dear {{parent.Name}} ({{parent.mobile}}), {{student.fullname}} and {{parent.mother.name}}: sign in as {{parent.login_info}}.",
+                "email", "1", "parent", "1", "parents", id);
 
-            string mail = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Mail")).Select(File.ReadAllText).Single(m => m.Contains(father));
-            Assert.Contains("To: father@example.com", mail);
-            Assert.Contains("Dear " + father + " (0588000001), Maya Odeh and Rana: sign in as " + student.UserName + ".", mail);
+            string mail = site.Mails().Single(m => m.Contains("Samir Odeh"));
+            Assert.Contains("To: samir@example.com", mail);
+            Assert.Contains("Dear Samir Odeh (0588000001), Maya Odeh and Rana: sign in as maya.odeh.", mail);
         }
     }
 }
