@@ -29,10 +29,10 @@ namespace SendGrid
             To.Add(address);
         }
 
-        /// <summary>Attaches the file at path (a "~/" path is the site's) under the content id cid.</summary>
+        /// <summary>Attaches the file at the site's "~/" path under the content id cid.</summary>
         public void EmbedImage(string path, string cid)
         {
-            Images[cid] = !path.StartsWith("~") ? path : HostingEnvironment.MapPath(path);
+            Images[cid] = HostingEnvironment.MapPath(path);
         }
     }
 
