@@ -59,7 +59,7 @@ namespace SchoolManagementSystem.Controllers
             if (std != null)
             { 
                 Session["UserId"] = std.Id;
-                FormsAuthentication.SetAuthCookie(UserName, false);
+                FormsAuthentication.SetAuthCookie("Student", false);
                 return RedirectToAction("../Student/Index");
             }
             ViewBag.Error = 1;

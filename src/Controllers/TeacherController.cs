@@ -15,6 +15,8 @@ namespace SchoolManagementSystem.Controllers
         GradeDB gradeDB = new GradeDB();
         public ActionResult Index()
         {
+            if (Session["UserId"] == null)
+                return RedirectToAction("Logout", "Home");
             int id = (int)Session["UserId"];
             Employee employee = new EmployeeDB().GetEmployee(id);
             if(employee.Gender.CompareTo("Male")==0)
@@ -163,7 +165,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditAttendence(ICollection<AttendenceViewModel>attendList)
         {
-            if (Request["Present"] == null || Request["Present"] == "")
+            if (Request["Present"] == null && Request["Late"] == null)
             {
                 TempData["Message"] = "No Attendece marked";
                 return RedirectToAction("EditAttendenceSelectDateClass");
@@ -185,12 +187,16 @@ namespace SchoolManagementSystem.Controllers
         //GET
         public ActionResult RequestForLeave()
         {
+            if (Session["UserId"] == null)
+                return RedirectToAction("Logout", "Home");
             int teacherId = (int)Session["UserId"];
             return View();
         }
         [HttpPost]
         public ActionResult RequestForLeave(EmployeeLeave leave)
         {
+            if (Session["UserId"] == null)
+                return RedirectToAction("Logout", "Home");
             leave.EmployeeId=(int)Session["UserId"];
             ModelState.Remove("EmployeeId");
             if(ModelState.IsValid)
@@ -206,6 +212,8 @@ namespace SchoolManagementSystem.Controllers
         {
             ViewBag.Error = TempData["Error"];
             ViewBag.Message = TempData["Message"];
+            if (Session["UserId"] == null)
+                return RedirectToAction("Logout", "Home");
             var list = new EmployeesLeavesViewModelDB().GetAllEmployeesLeaves((int)Session["UserId"]);
             return View(list);
         }

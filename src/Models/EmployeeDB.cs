@@ -52,7 +52,7 @@ namespace SchoolManagementSystem.Models
         public void AddEmployee(Employee e)
         {
             if(e.Password==null)
-                e.Password="123456";
+                e.Password=Guid.NewGuid().ToString("N").Substring(0, 8);
 
             string username= e.FullName;
               username=username.Replace(" ", ".");
@@ -148,7 +148,7 @@ namespace SchoolManagementSystem.Models
             List<Employee> teachers=GetAllEmployees();
             foreach (Employee item in teachers)
             {
-                if (item.Email != null)
+                if ((flag == 1 ? item.MobileNumber : item.Email) != null)
                 {
                     string temp = message.Replace("{{teacher.fullname}}", item.FullName);
                     temp = temp.Replace("{{teacher.rollnumber}}", "" + item.Id);
@@ -178,7 +178,7 @@ namespace SchoolManagementSystem.Models
             for (int i = 0; i < str1.Length; i++)
             {
                 Employee emp = DB.Employees.Find(Convert.ToInt32(str1[i]));
-                if (emp.Email != null)
+                if (emp != null && (flag == 1 ? emp.MobileNumber : emp.Email) != null)
                 {
                     string temp = message.Replace("{{employee.fullname}}", emp.FullName);
                     temp = temp.Replace("{{employee.rollnumber}}", "" + emp.Id);

@@ -44,7 +44,7 @@ namespace SchoolManagementSystem.Models
         {
             if (std.Password == null)
             {
-                std.Password = "123456";
+                std.Password = Guid.NewGuid().ToString("N").Substring(0, 8);
             }
             std.UserName = std.FirstName + "." + std.FourthName + "_" + GetMaxId();
 
@@ -289,7 +289,7 @@ namespace SchoolManagementSystem.Models
             List<Student> lst = GetAllStudents();
             foreach (Student std in lst)
             {
-                if (std.Email != null)
+                if ((flag == 1 ? std.MobileNumber : std.Email) != null)
                 {
                     string str1 = message.Replace("{{parent.Name}}", std.FatherName);
                     str1 = str1.Replace("{{parent.email}}", std.FatherEmail);
@@ -327,7 +327,7 @@ namespace SchoolManagementSystem.Models
             List<Student> lst = GetAllStudents();
             foreach (Student std in lst)
             {
-                if (std.FatherEmail != null)
+                if ((flag == 1 ? std.FatherMobile : std.FatherEmail) != null)
                 {
                     string str1 = message.Replace("{{parent.Name}}", std.FatherName);
                     str1 = str1.Replace("{{parent.email}}", std.FatherEmail);
@@ -371,7 +371,7 @@ namespace SchoolManagementSystem.Models
             for (int i = 0; i < str1.Length; i++)
             {
                 Student std = DB.Students.Find(Convert.ToInt32(str1[i]));
-                if (std.Email != null)
+                if (std != null && (flag == 1 ? std.MobileNumber : std.Email) != null)
                 {
                     string str = message.Replace("{{parent.Name}}", std.FatherName);
                     str = str.Replace("{{parent.email}}", std.FatherEmail);
@@ -409,7 +409,7 @@ namespace SchoolManagementSystem.Models
             for (int i = 0; i < str1.Length; i++)
             {
                 Student std = DB.Students.Find(Convert.ToInt32(str1[i]));
-                if (std.FatherEmail != null)
+                if (std != null && (flag == 1 ? std.FatherMobile : std.FatherEmail) != null)
                 {
                     string str = message.Replace("{{parent.Name}}", std.FatherName);
                     str = str.Replace("{{parent.email}}", std.FatherEmail);
@@ -450,10 +450,14 @@ namespace SchoolManagementSystem.Models
         /// <param name="classId">id of the class student wants to shift in to</param>
         internal void UpdateStudentClassById(List<int> studentIdList, int classId)
         {
+            string className = new ClassDB().GetClassNameById(classId);
             foreach (int id in studentIdList)
             {
                 Student std = DB.Students.FirstOrDefault(x => x.Id == id);
+                if (std == null)
+                    continue;
                 std.ClassId = classId;
+                std.Class = className;
             }
             DB.SaveChanges();
         }
@@ -479,7 +483,7 @@ namespace SchoolManagementSystem.Models
                 List<Student> lst = GetStudentByGrade(grades[i]);
                 foreach (Student std in lst)
                 {
-                    if (std.Email != null)
+                    if ((flag == 1 ? std.MobileNumber : std.Email) != null)
                     {
                         string str = message.Replace("{{parent.Name}}", std.FatherName);
                         str = str.Replace("{{parent.email}}", std.FatherEmail);

@@ -22,11 +22,16 @@ namespace SchoolManagementSystem.Tests
         public void EmployeeAddedIsListed()
         {
             var admin = site.Admin();
-            Assert.Contains("Employee added.", admin.Post("/Admin/AddEmployee", Employee("Rania Haddad", "")));
+            string[] form = Employee("Rania Haddad", "");
+            form[17] = "rania@example.com";
+            Assert.Contains("Employee added.", admin.Post("/Admin/AddEmployee", form));
 
             string list = admin.Get("/Admin/ListAllEmployees");
             Assert.Contains("<td>Rania Haddad</td><td>Academic</td><td>0500000001</td>", list);
-            Assert.Equal("123456", site.Sql("SELECT Password FROM Employees WHERE FullName = 'Rania Haddad';"));
+            // Left empty, the password is a new random one, which the welcome mail carries.
+            string password = site.Sql("SELECT Password FROM Employees WHERE FullName = 'Rania Haddad';");
+            Assert.NotEqual("123456", password);
+            Assert.Contains(site.Mails(), m => m.Contains("To: rania@example.com") && m.Contains("Password: " + password));
         }
 
         [Fact]

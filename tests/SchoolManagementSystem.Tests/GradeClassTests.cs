@@ -124,10 +124,10 @@ namespace SchoolManagementSystem.Tests
             Assert.NotEqual(old.Id, fresh.Id);
             Assert.Equal(new[] { "Waiting" }, new SubjectDB().GetStudentListInClassGrade(grade.Id, fresh.Id).Select(s => s.FirstName));
 
-            new StudentDB().UpdateStudentClassById(new List<int> { waiting.Id }, fresh.Id);
+            new StudentDB().UpdateStudentClassById(new List<int> { 99999, waiting.Id }, fresh.Id);
 
             Assert.Empty(new SubjectDB().GetStudentListInClassGrade(grade.Id, fresh.Id));
-            Assert.Equal(new[] { "Waiting" }, new StudentDB().GetAllStudentsByClassId(fresh.Id).Select(s => s.FirstName));
+            Assert.Equal(new[] { "Waiting|A" }, new StudentDB().GetAllStudentsByClassId(fresh.Id).Select(s => s.FirstName + "|" + s.Class));
         }
     }
 }

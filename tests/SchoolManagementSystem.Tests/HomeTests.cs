@@ -35,16 +35,24 @@ namespace SchoolManagementSystem.Tests
         public void TeacherAndStudentLandOnTheirHomesAndLogoutLocksTheTeacherPages()
         {
             site.Sql("INSERT INTO Employees (FullName, Gender, UserName, Password, Status, Category) VALUES ('Home Teacher', 'Female', 'home.teacher', 't1', 1, 'Academic');" +
-                     "INSERT INTO Students (FirstName, FourthName, UserName, Password) VALUES ('Home', 'Pupil', 'home.pupil', 's1');");
+                     "INSERT INTO Students (FirstName, FourthName, UserName, Password) VALUES ('Home', 'Pupil', 'Academic', 's1');");
             var teacher = new Client(site);
             teacher.Post("/Home/SignIn", "UserName", "home.teacher", "Password", "t1");
             Assert.Equal("/Teacher/Index", teacher.Url);
 
             var student = new Client(site);
-            student.Post("/Home/SignIn", "UserName", "home.pupil", "Password", "s1");
+            student.Post("/Home/SignIn", "UserName", "Academic", "Password", "s1");
             Assert.Equal("/Student/Index", student.Url);
+            student.Get("/Teacher/Index");
+            Assert.StartsWith("/Home/SignIn", student.Url);
 
             teacher.Get("/Home/Logout");
+            teacher.Get("/Teacher/Index");
+            Assert.StartsWith("/Home/SignIn", teacher.Url);
+
+            // A session lost while the sign-in cookie lives on leads back to the sign-in page.
+            teacher.Post("/Home/SignIn", "UserName", "home.teacher", "Password", "t1");
+            teacher.ForgetSession();
             teacher.Get("/Teacher/Index");
             Assert.StartsWith("/Home/SignIn", teacher.Url);
         }

@@ -45,5 +45,22 @@ namespace SchoolManagementSystem.Tests
             Assert.Contains("To: samir@example.com", mail);
             Assert.Contains("Dear Samir Odeh (0588000001), Maya Odeh and Rana: sign in as maya.odeh.", mail);
         }
+
+        [Fact]
+        public void SmsOnlyReachesStaffStudentsAndParentsWithoutEmail()
+        {
+            string emp = site.Insert("INSERT INTO Employees (FullName, Gender, UserName, Category, MobileNumber) VALUES ('Sami Textonly', 'Male', 'sami.textonly', 'Support', '0599100001');");
+            string std = site.Insert("INSERT INTO Students (FirstName, FourthName, Grade, MobileNumber, FatherName, FatherMobile) VALUES ('Lina', 'Textonly', 'G Textonly', '0599100002', 'Omar Textonly', '0599100003');");
+            var admin = site.Admin();
+
+            admin.Post("/Admin/Notifications", "message", "Picked ones", "sms", "1", "staff", "1", "emp", emp, "student", "1", "students", std, "parent", "1", "parents", std);
+            admin.Post("/Admin/Notifications", "message", "Everyone", "sms", "1", "all_employees", "1", "all_students", "1", "all_parents", "1");
+            admin.Post("/Admin/Notifications", "message", "Whole grade", "sms", "1", "grade", "1", "grades", "G Textonly");
+
+            foreach (string number in new[] { "0599100001", "0599100002", "0599100003" })
+                foreach (string text in new[] { "Picked ones", "Everyone" })
+                    Assert.Contains(site.Sms(), l => l.Contains("to " + number + " ") && l.EndsWith(text));
+            Assert.Contains(site.Sms(), l => l.Contains("to 0599100002 ") && l.EndsWith("Whole grade"));
+        }
     }
 }

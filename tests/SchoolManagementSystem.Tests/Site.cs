@@ -120,12 +120,19 @@ namespace SchoolManagementSystem.Tests
     {
         readonly Site site;
         readonly HttpClient http;
+        readonly CookieContainer cookies = new CookieContainer();
         public string Url;
 
         public Client(Site site)
         {
             this.site = site;
-            http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
+            http = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { Timeout = TimeSpan.FromMinutes(3) };
+        }
+
+        /// <summary>Drops the session cookie and keeps the sign-in cookie, as when the session expires.</summary>
+        public void ForgetSession()
+        {
+            cookies.Add(new Uri(site.BaseUrl), new Cookie("ASP.NET_SessionId", "") { Expired = true });
         }
 
         public string Get(string path)

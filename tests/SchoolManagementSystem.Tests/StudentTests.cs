@@ -34,6 +34,7 @@ namespace SchoolManagementSystem.Tests
             Assert.Equal("/Admin/ListAllStudents", admin.Url);
             Assert.Contains("<td>" + name + "   Student</td><td>Grade 7</td>", list);
             Assert.Contains(site.Sms(), line => line.Contains("Student " + name + " Student has been admitted"));
+            Assert.NotEqual("123456", site.Sql("SELECT Password FROM Students WHERE FirstName = '" + name + "';"));
         }
 
         [Fact]
