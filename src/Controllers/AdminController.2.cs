@@ -14,7 +14,7 @@ namespace SchoolManagementSystem.Controllers
             ViewBag.Message = TempData["Message"];
             ViewBag.Error = TempData["Error"];
             string gradeName = null;
-            // Stays -1 if the lookup throws, and the redirect still goes ahead with that value.
+            // Stays -1 if the lookup throws; any failure returns to the subjects page with an error.
             int gradeId = -1;
             try
             {
@@ -34,6 +34,8 @@ namespace SchoolManagementSystem.Controllers
             }
             catch (Exception)
             {
+                TempData["Error"] = "Subjects not saved";
+                return RedirectToAction("AddSubjectsInGrade", new { gradeName, gradeId });
             }
             ViewData["gradeId"] = gradeId;
             Session["gradeId"] = gradeId;
@@ -81,9 +83,9 @@ namespace SchoolManagementSystem.Controllers
         {
             ViewBag.Message = TempData["Message"];
             ViewBag.Error = TempData["Error"];
-            // The cast throws if this request was not reached straight from AddClassInGrade2,
-            // because the key is then absent.
-            int gradeId = (int)TempData["GradeId1"];
+            // When this request was not reached straight from AddClassInGrade2 the key is absent,
+            // and the grade is the class's own.
+            int gradeId = TempData["GradeId1"] != null ? (int)TempData["GradeId1"] : classDB.GetGradeId(ClassId);
             ViewBag.ClassId = ClassId;
             ViewBag.TeachersSelectList = employeeDB.GetTeachersSelectList();
             ViewBag.SubjectsSelectList = subjectDB.GetSubjectsSelectListByGrade(gradeId);

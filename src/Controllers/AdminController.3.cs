@@ -74,7 +74,7 @@ namespace SchoolManagementSystem.Controllers
 
             gradeDB.EditGrade(grade);
 
-            ViewBag.Message = "Grade Has Been Edited";
+            TempData["Message"] = "Grade Has Been Edited";
             int valu = (int)TempData["EditValue"];
 
             /*TempData controlling redirection action.
@@ -122,7 +122,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditClass(int id)
         {
 
-            int gradeId = (int)Session["GradeId"];
+            int gradeId = Session["GradeId"] != null ? (int)Session["GradeId"] : classDB.GetGradeId(id);
             ViewBag.gradeId = gradeId.ToString();
 
             string gradeName = gradeDB.GetGradeNameById(gradeId);
@@ -145,7 +145,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditClass(Class clas)
         {
             classDB.EditClass(clas);
-            return RedirectToAction("ViewAllClassesInGrade", new { id = (int)Session["GradeId"] });
+            return RedirectToAction("ViewAllClassesInGrade", new { id = Session["GradeId"] != null ? (int)Session["GradeId"] : classDB.GetGradeId(clas.Id) });
         }
 
         /*DeleteClass is a method used to access a class by it's unique id and 
@@ -153,9 +153,10 @@ namespace SchoolManagementSystem.Controllers
          class appropriately from the database*/
         public ActionResult DeleteClass(int id)
         {
+            int gradeId = Session["GradeId"] != null ? (int)Session["GradeId"] : classDB.GetGradeId(id);
             classDB.DeleteClassById(id);
             return RedirectToAction("ViewAllClassesInGrade",
-                new { id = (int)Session["GradeId"] });
+                new { id = gradeId });
         }
         public ActionResult ViewAllStudentsInClass(int id)
         {
@@ -367,7 +368,7 @@ namespace SchoolManagementSystem.Controllers
         {
             string value = Request["Values"];
             string empListString = Request.Form["EmpLists"];
-            if (empListString != null)
+            if (!string.IsNullOrEmpty(empListString))
             {
                 string[] Lists;
                 Lists = empListString.Split(',');

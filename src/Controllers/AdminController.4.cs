@@ -120,6 +120,8 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult AddWeightage(ICollection<SubjectCheckViewModel> ct,string GroupName)
         {
 
+            if (ct == null)
+                return RedirectToAction("GroupSubjects");
             ExamGroupSubject eg = new ExamGroupSubject();
             eg.Name = GroupName;
             eg.ExamId = (int)Session["ExamId"];
@@ -154,6 +156,8 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditGroup(ICollection<SubjectCheckViewModel> ct,string GroupName,string GroupId)
         {
+            if (ct == null)
+                return RedirectToAction("GroupSubjects");
             ExamGroupSubject eg = new ExamGroupSubject();
             eg.Id =Convert.ToInt32(GroupId);
             eg.Name = GroupName;
@@ -344,6 +348,8 @@ namespace SchoolManagementSystem.Controllers
        [HttpPost]
        public ActionResult MarksSelectExam(ICollection<StudentMark> ct)
        {
+           if (ct == null)
+               return RedirectToAction("SelectSubjectAndExam");
            List<StudentMark> marks = new List<StudentMark>();
            foreach (StudentMark m in ct)
            {
@@ -364,8 +370,8 @@ namespace SchoolManagementSystem.Controllers
        public ActionResult ViewSubjectResult()
        {
            List<ClassGradeBatchViewModel> cgb = classDB.GetGradeClass();
-           ViewBag.subjectList = gradeSubjectDB.GetSubjectByGradeId(cgb[0].GradeId);
-           ViewBag.examList = examDB.GetExamByGradeId(cgb[0].GradeId);
+           ViewBag.subjectList = gradeSubjectDB.GetSubjectByGradeId(cgb.Count > 0 ? cgb[0].GradeId : 0);
+           ViewBag.examList = examDB.GetExamByGradeId(cgb.Count > 0 ? cgb[0].GradeId : 0);
            return View(cgb);
        }
 
@@ -401,7 +407,7 @@ namespace SchoolManagementSystem.Controllers
        public ActionResult ClassResult()
        {
            List<ClassGradeBatchViewModel> cgb = classDB.GetGradeClass();
-           ViewBag.examList = examDB.GetExamByGradeId(cgb[0].GradeId);
+           ViewBag.examList = examDB.GetExamByGradeId(cgb.Count > 0 ? cgb[0].GradeId : 0);
            return View(cgb);
        }
 

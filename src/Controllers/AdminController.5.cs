@@ -16,16 +16,22 @@ namespace SchoolManagementSystem.Controllers
 
         #region Exam Management
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult ChangeExamStatus(string Id)
         {
             examDB.UpdatePublish(Convert.ToInt32(Id));
             return RedirectToAction("PublishResult");
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult PublishAllExams()
         {
             examDB.UpdatePublishAll(1);
             return RedirectToAction("PublishResult");
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult UnpublishAllExams()
         {
             examDB.UpdatePublishAll(0);
@@ -157,7 +163,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult MarkAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] != null && !string.IsNullOrEmpty(Request["Date"]))
+            if (!string.IsNullOrEmpty(Request["ClassId"]) && !string.IsNullOrEmpty(Request["Date"]))
             {
                 classId = Convert.ToInt32(Request["ClassId"]);
                 DateTime dt = DateTime.Parse(Request["Date"]);
@@ -212,7 +218,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult ViewAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] != null && !string.IsNullOrEmpty(Request["Date"]))
+            if (!string.IsNullOrEmpty(Request["ClassId"]) && !string.IsNullOrEmpty(Request["Date"]))
             {
                 classId = Convert.ToInt32(Request["ClassId"]);
                 DateTime dt = DateTime.Parse(Request["Date"]);
@@ -235,6 +241,8 @@ namespace SchoolManagementSystem.Controllers
         {
             int classId = -1;
             DateTime date ;
+            if (TempData["ClassId"] == null || TempData["Date"] == null)
+                return RedirectToAction("ViewAttendenceSelectDateClass");
             classId = (int) TempData["ClassId"];
             date = (DateTime) TempData["Date"];
             List<AttendenceViewModel> al = new AttendenceViewModel().GetMarkedAttendence(classId, date);

@@ -21,7 +21,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"]))
+            if (string.IsNullOrEmpty(Request["ClassId"]) || string.IsNullOrEmpty(Request["Date"]))
             {
                 TempData["Error"] = "Wrong Class or Date Selected";
                 return RedirectToAction("EditAttendenceSelectDateClass");
@@ -44,6 +44,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult EditAttendence()
         {
+            if (TempData["ClassId"] == null || TempData["Date"] == null)
+                return RedirectToAction("EditAttendenceSelectDateClass");
             int ClassId = (int)TempData["ClassId"];
             DateTime Date = (DateTime)TempData["Date"];
             this.ViewBag.ClassId = ClassId;
@@ -54,7 +56,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditAttendence(ICollection<AttendenceViewModel> attendList)
         {
-            if (Request["Present"] == null || Request["Present"] == "")
+            if (Request["Present"] == null && Request["Late"] == null)
             {
                 TempData["Message"] = "No Attendece marked";
                 return RedirectToAction("EditAttendenceSelectDateClass");
@@ -191,6 +193,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult ViewEmpAttendence()
         {
+            if (TempData["Date"] == null)
+                return RedirectToAction("ViewEmpAttendenceSelectDateClass");
             DateTime Date = (DateTime)TempData["Date"];
             List<AttendenceViewModel> Att = new AttendenceViewModel().GetEmpMarkedAttendence(Date);
             return View(Att);
@@ -218,6 +222,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult EditEmpAttendence()
         {
+            if (TempData["Date"] == null)
+                return RedirectToAction("EditEmpAttendenceSelectDate");
             DateTime Date = (DateTime)TempData["Date"];
             ViewBag.Date = Date;
             List<AttendenceViewModel> Att = new AttendenceViewModel().GetEmpMarkedAttendence(Date);
@@ -226,7 +232,7 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult EditEmpAttendence(ICollection<AttendenceViewModel> attendList)
         {
-            if (Request["Present"] == null)
+            if (Request["Present"] == null && Request["Late"] == null)
             {
                 TempData["Message"] = "No Attendence Is marked";
                 return RedirectToAction("EditEmpAttendenceSelectDate");

@@ -33,6 +33,8 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult AllotBusToStudent()
         {
             Student std = (Student)TempData["Student"];
+            if (std == null)
+                return RedirectToAction("SearchStudentForBus");
             Bus b = new BusesDB().GetBusByGradeId((int)std.GradeId);
             if(b == null)
             {
@@ -254,7 +256,7 @@ namespace SchoolManagementSystem.Controllers
 
             return View(viewModel);
         }
-        public ActionResult OrderInventoryPackage(int id)
+        public ActionResult OrderInventoryPackage(int id, int studentId)
         {
             InventoryPackage iP = new InventoryPackageDB().GetInventoryPackageById(id);
             InventoryOrder io = new InventoryOrder();
@@ -262,7 +264,7 @@ namespace SchoolManagementSystem.Controllers
             io.OrderStatus = "pending";
             io.PackageId = iP.Id;
             io.Payment = iP.PackagePrice;
-            io.StudentId = new StudentDB().GetAllStudents()[0].Id;
+            io.StudentId = studentId;
             new InventoryOrderDB().AddNewOrder(io); //insert into order
             new InventoryItemDB().DecreaseItemsQuantity(iP.ItemList);
             return RedirectToAction("ListAllInventoryPackage");

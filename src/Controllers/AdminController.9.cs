@@ -10,7 +10,7 @@ namespace SchoolManagementSystem.Controllers
     public partial class AdminController : Controller
     {
 
-        public ActionResult OrderInventoryItem(int id)
+        public ActionResult OrderInventoryItem(int id, int studentId)
         {
             var item = new InventoryItemDB().GetItemById(id);
             if(item.Quantity > 0)
@@ -20,7 +20,7 @@ namespace SchoolManagementSystem.Controllers
                 newOrder.OrderStatus = "pending";
                 newOrder.ItemId = item.Id;
                 newOrder.Payment = item.SalePrice;
-                newOrder.StudentId = new StudentDB().GetAllStudents()[0].Id;
+                newOrder.StudentId = studentId;
                 new InventoryOrderDB().AddNewOrder(newOrder);
                 new InventoryItemDB().DecreaseItemsQuantity(item.Id + "");
             }            

@@ -36,6 +36,7 @@ namespace SchoolManagementSystem.Controllers
             Student student = new Student();
             student.Id = studentDB.GetMaxId();    //Generates the New Student primary Unique Key Id to be added to DataBase.
             ViewBag.GradeSelectList = gradeDB.GetGradeSelectList();  //Generated the Dropdown list for selecting the grade of a student
+            ViewBag.Error = TempData["Error"];
             return View(student);
         }
 
@@ -91,6 +92,8 @@ namespace SchoolManagementSystem.Controllers
             }
             catch (Exception e)
             {
+                TempData["Error"] = "Student not added: choose the parents, or give an existing student's id for them";
+                return RedirectToAction("AddNewStudent");
             }
             return RedirectToAction("ListAllStudents");
         }
@@ -187,6 +190,7 @@ namespace SchoolManagementSystem.Controllers
         #region Employee controller Action methods
         public ActionResult AddEmployee()
         {
+            ViewBag.Message = TempData["Message"];
             Employee emp = new Employee();
             emp.Id = employeeDB.GetMaxId();
             return View(emp);
@@ -196,7 +200,8 @@ namespace SchoolManagementSystem.Controllers
         {
             employee.Status = 1;
             employeeDB.AddEmployee(employee);
-            return View();
+            TempData["Message"] = "Employee added.";
+            return RedirectToAction("AddEmployee");
         }
 
         //List Employees
@@ -422,6 +427,7 @@ namespace SchoolManagementSystem.Controllers
             }
             catch (Exception e)
             {
+                TempData["Error"] = "Grade not added";
             }
             if (newGrade == null)
             {

@@ -40,7 +40,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult MarkAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
+            if (string.IsNullOrEmpty(Request["ClassId"]) || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong Class Or Date Provided";
                 return RedirectToAction("MarkAttendenceSelectDateClass");
@@ -97,7 +97,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult ViewAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
+            if (string.IsNullOrEmpty(Request["ClassId"]) || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong class or Date Provided";
                 return RedirectToAction("ViewAttendenceSelectDateClass");
@@ -133,7 +133,7 @@ namespace SchoolManagementSystem.Controllers
         public ActionResult EditAttendenceSelectDateClass2()
         {
             int classId = -1;
-            if (Request["ClassId"] == null || string.IsNullOrEmpty(Request["Date"])) 
+            if (string.IsNullOrEmpty(Request["ClassId"]) || string.IsNullOrEmpty(Request["Date"])) 
             {
                 TempData["Error"] = "Wrong Class or Date Selected";
                 return RedirectToAction("EditAttendenceSelectDateClass");
@@ -154,6 +154,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult EditAttendence()
         {
+            if (TempData["ClassId"] == null || TempData["Date"] == null)
+                return RedirectToAction("EditAttendenceSelectDateClass");
             int classId = (int)TempData["ClassId"];
             DateTime date = (DateTime)TempData["Date"];
             ViewBag.ClassId = classId;

@@ -50,6 +50,9 @@ namespace SchoolManagementSystem.Tests
             Assert.Contains("<td>Absent</td>", Row(view, "Marka1"));
             Assert.Contains("<td>Present</td>", Row(view, "Marka2"));
             Assert.Contains("<td>Late</td>", Row(view, "Marka3"));
+            Assert.Contains(Row(view, "Marka3"), admin.Get("/Admin/ViewAttendence"));
+            admin.Get("/Admin/ViewAttendence");
+            Assert.Equal("/Admin/ViewAttendenceSelectDateClass", admin.Url);
             Assert.Contains("action=\"/Admin/EditAttendence\"", admin.Post("/Admin/MarkAttendenceSelectDateClass2", "ClassId", c[0], "Date", Day(3)));
             Assert.Contains("Wrong Class Or Date Provided", admin.Post("/Admin/MarkAttendenceSelectDateClass2", "ClassId", c[0], "Date", ""));
         }

@@ -31,11 +31,13 @@ namespace SchoolManagementSystem.Tests
             string amal = site.Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Amal', 'Wizard Grade', " + grade + ");");
             string badr = site.Insert("INSERT INTO Students (FirstName, Grade, GradeId) VALUES ('Badr', 'Wizard Grade', " + grade + ");");
 
+            Assert.Contains("Subjects not saved", admin.Post("/Admin/AddSubjectsInGrade2", "gradeName", "No Such Grade", "gs[0].SubjectId", math));
             admin.Post("/Admin/AddSubjectsInGrade2", "gradeName", "Wizard Grade",
                 "gs[0].SubjectId", math, "gs[0].LecsPerWeek", "5", "gs[1].SubjectId", poetry, "gs[1].LecsPerWeek", "3");
             Assert.Equal("/Admin/AddClassInGrade?gradeName=Wizard%20Grade&gradeId=" + grade, admin.Url);
             string page = admin.Post("/Admin/AddClassInGrade2", "GradeId", grade, "ClassName", "W1", "Section", "Morning", "BatchId", batch);
             Assert.Contains("Wizard Poetry", page);
+            Assert.Contains("Wizard Poetry", admin.Get(admin.Url));
             string cls = site.Sql("SELECT Id FROM Classes WHERE GradeId = " + grade + ";");
             page = admin.Post("/Admin/AssignSubjectsToTeacher2", "ClassId", cls,
                 "ct[0].SubjectId", math, "ct[0].TeacherId", teacher, "ct[1].SubjectId", poetry, "ct[1].TeacherId", "");

@@ -54,13 +54,19 @@ namespace SchoolManagementSystem.Tests
             var admin = site.Admin();
             string grade = site.Insert("INSERT INTO Grades (Name) VALUES ('Grade I3');");
             site.Insert("INSERT INTO Students (FirstName, GradeId) VALUES ('Imran', " + grade + ");");
+            string buyer = site.Insert("INSERT INTO Students (FirstName, GradeId) VALUES ('Ilham', " + grade + ");");
             string category = site.Insert("INSERT INTO InventoryCategories (CategoryName) VALUES ('Bags I3');");
             string item = site.Insert("INSERT INTO InventoryItems (ItemName, ItemCategory, GradeId, PurchasedPrice, SalePrice, Quantity) VALUES ('Bag I3', " + category + ", " + grade + ", 20, 31, 2);");
+            string package = site.Insert("INSERT INTO InventoryPackages (PackageName, GradeId, ItemList, PackagePrice, TotalPrice) VALUES ('Kit I3', " + grade + ", '" + item + "', 25, 31);");
 
-            admin.Get("/Admin/OrderInventoryItem/" + item);
+            Assert.Contains("name=\"studentId\"", admin.Get("/Admin/ListAllInventoryItems"));
+            admin.Get("/Admin/OrderInventoryItem?id=" + item + "&studentId=" + buyer);
+            admin.Get("/Admin/OrderInventoryPackage?id=" + package + "&studentId=" + buyer);
 
-            Assert.Contains("<td>" + item + "</td><td></td><td>pending</td><td>31</td>", admin.Get("/Admin/ViewAllInventoryItems"));
-            Assert.Equal("1", site.Sql("SELECT Quantity FROM InventoryItems WHERE Id = " + item + ";"));
+            string orders = admin.Get("/Admin/ViewAllInventoryItems");
+            Assert.Contains("<td>" + buyer + "</td><td>" + item + "</td><td></td><td>pending</td><td>31</td>", orders);
+            Assert.Contains("<td>" + buyer + "</td><td></td><td>" + package + "</td><td>pending</td><td>25</td>", orders);
+            Assert.Equal("0", site.Sql("SELECT Quantity FROM InventoryItems WHERE Id = " + item + ";"));
         }
 
         static InventoryItem Item(string name, int categoryId, int gradeId, int quantity)

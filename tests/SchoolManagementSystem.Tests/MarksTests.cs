@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using SchoolManagementSystem.Models;
 using Xunit;
 
@@ -66,12 +67,16 @@ namespace SchoolManagementSystem.Tests
             string row = $"<td>P{u} (A)</td><td>B{u}</td><td>";
 
             var admin = site.Admin();
-            Assert.Contains(row + "Not published", admin.Get("/Admin/PublishResult"));
-            string page = admin.Get($"/Admin/ChangeExamStatus/{publish}");
+            string page = admin.Get("/Admin/PublishResult");
+            Assert.Contains(row + "Not published", page);
+            // A plain link changes nothing; the page's own form, with its anti-forgery token, does.
+            Assert.ThrowsAny<Exception>(() => admin.Get("/Admin/PublishAllExams"));
+            string token = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+            page = admin.Post($"/Admin/ChangeExamStatus/{publish}", "__RequestVerificationToken", token);
             Assert.Equal("/Admin/PublishResult", admin.Url);
             Assert.Contains(row + "Published", page);
-            Assert.Contains(row + "Published", admin.Get("/Admin/PublishAllExams"));
-            Assert.Contains(row + "Not published", admin.Get("/Admin/UnpublishAllExams"));
+            Assert.Contains(row + "Not published", admin.Post("/Admin/UnpublishAllExams", "__RequestVerificationToken", token));
+            Assert.Contains(row + "Published", admin.Post("/Admin/PublishAllExams", "__RequestVerificationToken", token));
         }
 
         [Fact]

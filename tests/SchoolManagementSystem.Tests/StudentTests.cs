@@ -35,6 +35,10 @@ namespace SchoolManagementSystem.Tests
             Assert.Contains("<td>" + name + "   Student</td><td>Grade 7</td>", list);
             Assert.Contains(site.Sms(), line => line.Contains("Student " + name + " Student has been admitted"));
             Assert.NotEqual("123456", site.Sql("SELECT Password FROM Students WHERE FirstName = '" + name + "';"));
+
+            string unchosen = Unique("Nour");
+            Assert.Contains("Student not added", Admit(admin, unchosen, "parentId", ""));
+            Assert.Equal("0", site.Sql("SELECT count(*) FROM Students WHERE FirstName = '" + unchosen + "';"));
         }
 
         [Fact]

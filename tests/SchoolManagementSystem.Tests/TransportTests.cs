@@ -67,6 +67,8 @@ namespace SchoolManagementSystem.Tests
             string page = admin.Post("/Admin/SearchStudentForBus", "Id", student);
             Assert.Equal("/Admin/AllotBusToStudent", admin.Url);
             Assert.Contains("Bus T3", page);
+            admin.Get("/Admin/AllotBusToStudent");
+            Assert.Equal("/Admin/SearchStudentForBus", admin.Url);
             page = admin.Post("/Admin/AllotBusToStudent", "StudentId", student, "BusId", bus, "TransportFee", "150");
             Assert.Contains("Bus Alloted To Student", page);
 
