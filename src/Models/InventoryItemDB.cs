@@ -49,8 +49,7 @@ namespace SchoolManagementSystem.Models
             return DB.InventoryItems.FirstOrDefault(x => x.Id == id);
         }
         /// <summary>
-        /// The id argument is not used in the query, so every item in any category whose name
-        /// contains "BOOK" is returned, whatever its grade.
+        /// Every item of grade id in any category whose name contains "BOOK".
         /// </summary>
         internal List<InventoryItem> GetAllBooksInGrade(int id)
         {
@@ -61,7 +60,7 @@ namespace SchoolManagementSystem.Models
                             categ => categ.Id,
                             (item, categ) => new { item, categ });
             var whereTable = joinedTable
-                .Where(x => x.categ.CategoryName.ToUpper().Contains("BOOK"));
+                .Where(x => x.categ.CategoryName.ToUpper().Contains("BOOK") && x.item.GradeId == id);
             var selec = whereTable.Select(x => x.item).ToList();
 
 

@@ -50,9 +50,9 @@ namespace SchoolManagementSystem.Models
                     {
                         totalFeeRemaining = totalFeeRemaining + (double)Fee.RemainingAmount;
                     }
-                    // Grade fees take the last non-null due date in list order, not the latest,
-                    // and specific fees below can only move it later.
-                    if (Fee.DueDate != null)
+                    // Grade fees take the latest due date, and specific fees below can only move it
+                    // later.
+                    if (Fee.DueDate != null && (studentDueDate == null || studentDueDate < Fee.DueDate))
                     {
                         studentDueDate = (DateTime)Fee.DueDate;
                     }

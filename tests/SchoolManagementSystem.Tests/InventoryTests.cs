@@ -90,6 +90,20 @@ namespace SchoolManagementSystem.Tests
         }
 
         [Fact]
+        public void BooksOfAGradeAreThatGradesBooksOnly()
+        {
+            TestDatabase.Fresh();
+            Grade four = new GradeDB().AddNewGrade(new Grade { Name = "Grade 4" });
+            Grade five = new GradeDB().AddNewGrade(new Grade { Name = "Grade 5" });
+            var books = new InventoryCategory { CategoryName = "Books" };
+            new InventoryCategoryDB().AddNewCategory(books);
+            Item("Reader 4", books.Id, four.Id, 1);
+            Item("Reader 5", books.Id, five.Id, 1);
+
+            Assert.Equal(new[] { "Reader 4" }, new InventoryItemDB().GetAllBooksInGrade(four.Id).Select(i => i.ItemName));
+        }
+
+        [Fact]
         public void PackagePriceListPairsEachItemWithItsPrice()
         {
             InventoryItem shirt, book;

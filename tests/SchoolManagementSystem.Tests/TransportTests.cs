@@ -95,6 +95,12 @@ namespace SchoolManagementSystem.Tests
             Assert.Equal(1, buses.GetBusById(first.Id).CurrentNoOfStudents);
             Assert.Equal(0, buses.GetBusById(second.Id).CurrentNoOfStudents);
             Assert.Single(new Database1Entities().BusStudents.Where(b => b.StudentId == student.Id));
+
+            // A bus whose count was never set counts its first student as one.
+            var unset = db.Buses.Add(new Bus { Name = "Three", MaxNoOfStudents = 10 });
+            db.SaveChanges();
+            new BusesDB().AddNewStudent(unset.Id);
+            Assert.Equal(1, new BusesDB().GetBusById(unset.Id).CurrentNoOfStudents);
         }
     }
 }
