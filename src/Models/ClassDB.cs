@@ -203,8 +203,8 @@ namespace SchoolManagementSystem.Models
 
 
         /// <summary>
-        /// Builds grade and class rows for classes that have a grade. Any failure is swallowed, so
-        /// callers may get a partial or empty list instead of an exception.
+        /// Builds grade and class rows for classes that have a grade. Any failure reaches the
+        /// caller.
         /// </summary>
         public List<ClassGradeBatchViewModel> GetGradeClass()
         {
@@ -243,7 +243,7 @@ namespace SchoolManagementSystem.Models
         }
             catch
             {
-
+                throw;
             }
             return classes;
         }
@@ -290,9 +290,10 @@ namespace SchoolManagementSystem.Models
                     var qm = new {ExamId= exam.Id };
                     Models.ViewModelClasses.PublishExamViewModel temp = new Models.ViewModelClasses.PublishExamViewModel();
                     temp.Name = clas.GradeName + " (" + clas.ClassName + ")";
-                        // Find returns null for a missing batch, so a class with no valid BatchId
-                        // throws here and stops the list.
-                        temp.BatchName = DB.Batches.Find(clas.BatchId).Name;
+                        // A class with no batch, or a batch no longer stored, is left out.
+                        var batch = clas.BatchId == null ? null : DB.Batches.Find(clas.BatchId);
+                        if (batch == null) continue;
+                        temp.BatchName = batch.Name;
                     // A publication record is matched on class, batch and exam together; when none
                     // exists, PublishId and Status keep their defaults on the row.
                     var exampublish = DB.ExamPublsihs.Where(y => y.ClassId == clas.ClassId && y.BatchId == clas.BatchId && y.ExamId == qm.ExamId).FirstOrDefault();
@@ -310,7 +311,7 @@ namespace SchoolManagementSystem.Models
             }
             catch
             {
-
+                throw;
             }
 
             return classes;

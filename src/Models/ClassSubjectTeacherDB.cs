@@ -72,14 +72,14 @@ namespace SchoolManagementSystem.Models
         }
 
         /// <summary>
-        /// Filters on the link row's own Id, not on ClassId, so at most one subject comes back.
+        /// The subjects taught in class id.
         /// </summary>
         internal List<Subject> GetSubjectByClassId(int id)
         {
             var cstsub = (from cst in DB.ClassSubjectTeachers 
                           join sub in DB.Subjects 
                           on cst.SubjectId equals sub.Id
-                          where cst.Id == id
+                          where cst.ClassId == id
                           select sub
                           ).ToList();
             return cstsub;

@@ -15,9 +15,8 @@ namespace SchoolManagementSystem.Models
         {
             DB.Exams.Add(ex);
             DB.SaveChanges();
-            // Takes the largest Id in the table as the new exam, which equals ex.Id only when no
-            // other exam was added since.
-            int maxid = DB.Exams.Max(x => x.Id);
+            // SaveChanges has set the new exam's Id.
+            int maxid = ex.Id;
             // Adds an unpublished row (0) for each class of the exam's grade, so each class can be
             // published separately.
             List<Class> clist = DB.Classes.Where(x => x.GradeId == ex.GradeId).ToList();
@@ -38,6 +37,8 @@ namespace SchoolManagementSystem.Models
         internal void DeleteExam(Exam ex)
         {
             var del = DB.Exams.Find(ex.Id);
+            if (del == null)
+                return;
             DB.Exams.Remove(del);
             DB.SaveChanges();
         }
@@ -45,6 +46,8 @@ namespace SchoolManagementSystem.Models
         internal void DeleteExamById(int id)
         {
             var del = DB.Exams.Find(id);
+            if (del == null)
+                return;
             DB.Exams.Remove(del);
             DB.SaveChanges();
         }
@@ -75,8 +78,7 @@ namespace SchoolManagementSystem.Models
         }
 
         /// <summary>
-        /// Errors, including an unknown Id, are swallowed, so the caller cannot tell whether the
-        /// update was saved.
+        /// Errors, including an unknown Id, reach the caller.
         /// </summary>
         internal void UpdateExam(Exam exam)
         {
@@ -93,6 +95,7 @@ namespace SchoolManagementSystem.Models
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

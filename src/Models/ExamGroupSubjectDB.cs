@@ -16,6 +16,7 @@ namespace SchoolManagementSystem.Models
 
         internal void AddGroup(ExamGroupSubject obj, ICollection<SubjectCheckViewModel> ct)
         {
+            var transaction = Db.Database.BeginTransaction();
             try
             {
                 // The group is saved first so its Id exists before child rows point at it.
@@ -35,14 +36,15 @@ namespace SchoolManagementSystem.Models
                     gs.Status = item.isChecked==true?1:0;
                     Db.GroupSubjects.Add(gs);
                 }
-                // Any exception is swallowed, so a failure after the first save leaves the group
-                // stored without its subjects and the caller is not told.
+                // Both saves are one transaction: a failure here also takes the group back, and the
+                // caller gets the exception.
                 Db.SaveChanges();
-                
+                transaction.Commit();
             }
             catch (Exception)
             {
-                
+                transaction.Rollback();
+                throw;
             }
         }
 
@@ -52,6 +54,7 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal void EditGroup(ExamGroupSubject obj, ICollection<SubjectCheckViewModel> ct)
         {
+            var transaction = Db.Database.BeginTransaction();
             try
             {
                 ExamGroupSubject grada = Db.ExamGroupSubjects.Find(obj.Id);
@@ -59,7 +62,7 @@ namespace SchoolManagementSystem.Models
                 grada.BigName = obj.BigName;
                 Db.SaveChanges();
                 // Existing rows are deleted and saved before the new set is inserted, so an empty
-                // ct leaves the group with no subjects.
+                // ct leaves the group with no subjects; a failed insert takes the deletes back.
                 List<GroupSubject> li = Db.GroupSubjects.Where(x => x.GroupId == obj.Id).ToList();
                 foreach (var item in li)
                 {
@@ -78,10 +81,12 @@ namespace SchoolManagementSystem.Models
                     Db.GroupSubjects.Add(gs);
                 }
                 Db.SaveChanges();
+                transaction.Commit();
             }
             catch (Exception)
             {
-
+                transaction.Rollback();
+                throw;
             }
         }
 
@@ -121,8 +126,8 @@ namespace SchoolManagementSystem.Models
             List<GroupSubject> list;
             try
             {
-                // If the id is not found, group is null and the next line throws; the catch hides
-                // it and nothing is deleted.
+                // If the id is not found, group is null and the next line throws; nothing is
+                // deleted and the caller gets the exception.
                 ExamGroupSubject group = Db.ExamGroupSubjects.Find(id);
                 list = Db.GroupSubjects.Where(x => x.GroupId == group.Id).ToList();
                 foreach (var item in list)
@@ -136,7 +141,7 @@ namespace SchoolManagementSystem.Models
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 

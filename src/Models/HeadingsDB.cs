@@ -26,7 +26,6 @@ namespace SchoolManagementSystem.Models
         internal Heading GetHeading(int id)
         {
             Heading g= null;
-            // Any query error is swallowed and null is returned, the same result as no heading.
             try
             {
 
@@ -35,6 +34,7 @@ namespace SchoolManagementSystem.Models
             }
             catch (Exception e)
             {
+                throw;
             }
             return g;
 
@@ -46,8 +46,8 @@ namespace SchoolManagementSystem.Models
          /// </summary>
          internal void EditHeadings(Heading head)
         {
-            // A missing Id makes Find return null, and that error and any save error are
-            // swallowed, so the caller sees no failure.
+            // A missing Id makes Find return null; that error and any save error reach the
+            // caller.
             try
             {
                 Heading headingToedit = DB.Headings.Find(head.Id);
@@ -92,7 +92,7 @@ namespace SchoolManagementSystem.Models
             }
             catch (Exception e)
             {
-                 
+                throw;
             }
 
         }

@@ -25,9 +25,8 @@ namespace SchoolManagementSystem.Models
             var listAllGrade = query.ToList();
             foreach (var g in listAllGrade)
             {
-                // StudentCount is never set and stays 0.
                 listGradeViewModel.Add(new ListAllGradeViewModel { 
-                    GradeName=g.Name,  LecsPerWeek=g.LecsPerWeek
+                    GradeName=g.Name,  LecsPerWeek=g.LecsPerWeek, StudentCount=sDB.GetStudentByGrade(g.Name).Count
                 });
             }
             return listGradeViewModel;

@@ -24,13 +24,12 @@ namespace SchoolManagementSystem.Models
             try
             {
 
-                // Query errors are swallowed and null is returned, unlike an empty list when
-                // nothing matches.
                 Mark = DB.MarksFormats.Where(x => x.ExamId == id).ToList();
                 return Mark;
             }
             catch (Exception e)
             {
+                throw;
             }
             return Mark;
         }
@@ -43,11 +42,12 @@ namespace SchoolManagementSystem.Models
 
         /// <summary>
         /// Replaces each format by deleting the stored row with its Id, then adding the item as
-        /// new, so it gets a new Id. Errors are swallowed; if adding fails after the delete was
-        /// saved, the old rows stay deleted.
+        /// new, so it gets a new Id. All in one transaction: on any error nothing changes and the
+        /// caller gets the exception.
         /// </summary>
         internal void EditMarksFormat(List<MarksFormat> list)
         {
+            var transaction = DB.Database.BeginTransaction();
             try
             {
                 foreach (var item in list)
@@ -62,10 +62,12 @@ namespace SchoolManagementSystem.Models
                     AddMarkFormat(item);
                     
                 }
-               
+                transaction.Commit();
             }
             catch (Exception e)
             {
+                transaction.Rollback();
+                throw;
             }
         }
 

@@ -21,7 +21,7 @@ namespace SchoolManagementSystem.Models
                 DB.SaveChanges();
             }
             catch (Exception)
-            { }
+            { throw; }
 
         }
         
@@ -46,16 +46,15 @@ namespace SchoolManagementSystem.Models
                     foreach(var sm in SMList)
                     {
                         var studentMark = DB.StudentMarks.Where(x => x.StudentId == std.Id && x.MarkFormatId == sm.Id && x.SubjectId == SubjectId).FirstOrDefault();
-                        // Throws when no mark exists for a format, and the catch then returns only
-                        // the students finished so far.
-                        vm.marks.Add(studentMark.Marks.Value);
+                        // A missing mark counts as zero, as in the class result.
+                        vm.marks.Add(studentMark != null ? studentMark.Marks ?? 0 : 0);
                     }
                     marksVm.Add(vm);
                 }
                 
             }
             catch (Exception)
-            { }
+            { throw; }
 
             return marksVm;
         }
@@ -92,7 +91,7 @@ namespace SchoolManagementSystem.Models
                         // full row of zeros.
                         if(studentMark != null)
                         {
-                            totalMarks += studentMark.Marks.Value;
+                            totalMarks += studentMark.Marks ?? 0;
                         }
                     }
                     // Marks follow subjList order, which matches the Subjects header order built

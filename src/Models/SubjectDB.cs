@@ -153,8 +153,7 @@ namespace SchoolManagementSystem.Models
 
             List<Subject> subs = new List<Subject>();
 
-            // One failed lookup stops the loop, so the result holds only subjects found before it;
-            // an unknown id adds a null entry.
+            // A failed lookup reaches the caller; an unknown id adds a null entry.
             try
             {
                 foreach (var item in list)
@@ -164,7 +163,7 @@ namespace SchoolManagementSystem.Models
                 }
             }
             catch (Exception) { 
-            
+                throw;
             }
 
             return subs;

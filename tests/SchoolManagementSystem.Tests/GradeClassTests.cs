@@ -108,6 +108,26 @@ namespace SchoolManagementSystem.Tests
         }
 
         [Fact]
+        public void SubjectsOfAClassAreTheOnesLinkedToIt()
+        {
+            TestDatabase.Fresh();
+            var db = new Database1Entities();
+            var a = db.Classes.Add(new Class { ClassName = "A" });
+            var b = db.Classes.Add(new Class { ClassName = "B" });
+            var maths = db.Subjects.Add(new Subject { Name = "Maths" });
+            var art = db.Subjects.Add(new Subject { Name = "Art" });
+            db.SaveChanges();
+            // Link rows in another order than the classes, so a link row's id cannot stand for a class id.
+            foreach (var link in new[] { new ClassSubjectTeacher { ClassId = b.Id, SubjectId = art.Id }, new ClassSubjectTeacher { ClassId = a.Id, SubjectId = maths.Id }, new ClassSubjectTeacher { ClassId = b.Id, SubjectId = maths.Id } })
+            {
+                db.ClassSubjectTeachers.Add(link);
+                db.SaveChanges();
+            }
+
+            Assert.Equal(new[] { "Art", "Maths" }, new ClassSubjectTeacherDB().GetSubjectByClassId(b.Id).Select(x => x.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void WizardOffersTheGradesUnassignedStudentsAndPutsThemInTheNewClass()
         {
             TestDatabase.Fresh();

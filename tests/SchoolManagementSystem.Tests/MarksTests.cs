@@ -61,6 +61,8 @@ namespace SchoolManagementSystem.Tests
         {
             string grade = site.Insert($"INSERT INTO Grades(Name) VALUES('P{u}');");
             string batch = site.Insert($"INSERT INTO Batches(Name) VALUES('B{u}');");
+            // A class of the grade with no batch is left out and ends nothing.
+            site.Sql($"INSERT INTO Classes(GradeId, ClassName) VALUES({grade}, 'No batch');");
             string cls = site.Insert($"INSERT INTO Classes(GradeId, ClassName, BatchId) VALUES({grade}, 'A', {batch});");
             string exam = site.Insert($"INSERT INTO Exams(Name, GradeId, BatchId) VALUES('Final', {grade}, {batch});");
             string publish = site.Insert($"INSERT INTO ExamPublsihs(ClassId, ExamId, BatchId, Publsih) VALUES({cls}, {exam}, {batch}, 0);");
@@ -109,6 +111,8 @@ namespace SchoolManagementSystem.Tests
             Assert.Equal(new[] { "Ali   ", "Sara   " }, result.stdList.Select(s => s.StudentName));
             Assert.Equal(new[] { 55, 10 }, result.stdList[0].marks);
             Assert.Equal(new[] { 0, 0 }, result.stdList[1].marks);
+            var bySubject = new StudentMarksDB().GetMarks(cls.Id, art.Id, exam.Id);
+            Assert.Equal(new[] { "0 10", "0 0" }, bySubject.Select(s => string.Join(" ", s.marks)));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using SchoolManagementSystem.Models;
 using Xunit;
@@ -95,6 +96,22 @@ namespace SchoolManagementSystem.Tests
             int second = all.GetExamGroupSubject(exam).Single(g => g.Name == "Languages").Id;
             Assert.Equal(new[] { "English" }, all.GetGroupById(second).Select(r => r.subjects.SubjectName));
             Assert.Equal(3, all.GetGroupSubject(exam).Count);
+        }
+
+        [Fact]
+        public void MarkFormatsEditedTogetherAndAGoneOneFailsChangingNone()
+        {
+            int exam = ExamWithSubjects(out int[] s);
+            new MarksFormatDB().AddMarkFormat(new MarksFormat { Name = "Written", TotalMarks = 50, ExamId = exam });
+            int written = new MarksFormatDB().GetMarksFormat(exam).Single().Id;
+
+            new MarksFormatDB().EditMarksFormat(new List<MarksFormat> { new MarksFormat { Id = written, Name = "Oral", TotalMarks = 40, ExamId = exam } });
+            Assert.Equal(new[] { "Oral 40" }, new MarksFormatDB().GetMarksFormat(exam).Select(f => f.Name + " " + f.TotalMarks));
+
+            int oral = new MarksFormatDB().GetMarksFormat(exam).Single().Id;
+            Assert.ThrowsAny<Exception>(() => new MarksFormatDB().EditMarksFormat(new List<MarksFormat> {
+                new MarksFormat { Id = oral, Name = "Test", ExamId = exam }, new MarksFormat { Id = written, Name = "Gone", ExamId = exam } }));
+            Assert.Equal(new[] { "Oral 40" }, new MarksFormatDB().GetMarksFormat(exam).Select(f => f.Name + " " + f.TotalMarks));
         }
 
         [Fact]
