@@ -16,7 +16,7 @@ namespace SchoolManagementSystem.Models
 
         internal void AddGroup(ExamGroupSubject obj, ICollection<SubjectCheckViewModel> ct)
         {
-            var transaction = Db.Database.BeginTransaction();
+            using (var transaction = Db.Database.BeginTransaction())
             try
             {
                 // The group is saved first so its Id exists before child rows point at it.
@@ -54,7 +54,7 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal void EditGroup(ExamGroupSubject obj, ICollection<SubjectCheckViewModel> ct)
         {
-            var transaction = Db.Database.BeginTransaction();
+            using (var transaction = Db.Database.BeginTransaction())
             try
             {
                 ExamGroupSubject grada = Db.ExamGroupSubjects.Find(obj.Id);

@@ -47,7 +47,7 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal void EditMarksFormat(List<MarksFormat> list)
         {
-            var transaction = DB.Database.BeginTransaction();
+            using (var transaction = DB.Database.BeginTransaction())
             try
             {
                 foreach (var item in list)
