@@ -116,6 +116,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult ViewAttendence()
         {
+            if (TempData["ClassId"] == null || TempData["Date"] == null)
+                return RedirectToAction("ViewAttendenceSelectDateClass");
             int classId = (int)TempData["ClassId"];
             DateTime date = (DateTime)TempData["Date"];
             List<AttendenceViewModel> attendList = (new AttendenceViewModel()).GetMarkedAttendence(classId, date);

@@ -93,6 +93,9 @@ namespace SchoolManagementSystem.Tests
             Assert.Contains("<td>Absent</td>", Row(view, "Teaca1"));
             Assert.Contains("<td>Absent</td>", Row(view, "Teaca2"));
             Assert.Contains("<td>Present</td>", Row(view, "Teaca3"));
+            Assert.Contains(Row(view, "Teaca3"), teacher.Get("/Teacher/ViewAttendence"));
+            teacher.Get("/Teacher/ViewAttendence");
+            Assert.Equal("/Teacher/ViewAttendenceSelectDateClass", teacher.Url);
             teacher.Post("/Teacher/EditAttendence", "ClassId", c[0], "Date", Day(5), "Late", c[1]);
             view = teacher.Post("/Teacher/ViewAttendenceSelectDateClass2", "ClassId", c[0], "Date", Day(5));
             Assert.Contains("<td>Late</td>", Row(view, "Teaca1"));
