@@ -75,7 +75,7 @@ namespace SchoolManagementSystem.Controllers
             gradeDB.EditGrade(grade);
 
             TempData["Message"] = "Grade Has Been Edited";
-            int valu = (int)TempData["EditValue"];
+            int editValue = (int)TempData["EditValue"];
 
             /*TempData controlling redirection action.
             When the editing grade is via the ListAllGrades.cshtml, 
@@ -83,12 +83,11 @@ namespace SchoolManagementSystem.Controllers
              so that AdminController can know where its supposed to redirect the admin.
              However, if the editing is done on the AddSubjectsInGrade.cshtml,
              the va variable = 455 which is also a secret code*/
-            if (valu == 349)
+            if (editValue == 349)
                 return RedirectToAction("ListAllGrades");
-            else if (valu == 455)
+            else if (editValue == 455)
             {
-                string viewToRender = "AddSubjectsInGrade";
-                return RedirectToAction(viewToRender, new { gradeName = grade.Name, gradeId = grade.Id });
+                return RedirectToAction("AddSubjectsInGrade", new { gradeName = grade.Name, gradeId = grade.Id });
             }
 
             return RedirectToAction("Error");
@@ -160,8 +159,7 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult ViewAllStudentsInClass(int id)
         {
-            List<Student> students = new List<Student>();
-            students = studentDB.GetAllStudentsByClassId(id);
+            List<Student> students = studentDB.GetAllStudentsByClassId(id);
             return View("ListAllStudents", students);
         }
 
@@ -172,9 +170,7 @@ namespace SchoolManagementSystem.Controllers
          * list of subjects for the class of that id. Then passes the list to the view result*/
         public ActionResult ViewAllSubjectTeacherInClass(int id)
         {
-            List<SubjectTeacherViewModel> subjectTeacherViewModel = 
-                new List<SubjectTeacherViewModel>();
-            subjectTeacherViewModel =
+            List<SubjectTeacherViewModel> subjectTeacherViewModel =
                 new SchoolManagementSystem.Models.SubjectTeacherViewModel()
                 .GetSubjectTeacherListInClass(id);
             return View(subjectTeacherViewModel);
@@ -186,16 +182,16 @@ namespace SchoolManagementSystem.Controllers
          This class returns the view results and the data appended to it. */
         public ActionResult EditSubjectTeacherInClass(int id)
         {
-            ClassSubjectTeacher ClassSubjectTeacher = classSubjectTeacherDB.GetClassSubjectTeacherById(id);
+            ClassSubjectTeacher classSubjectTeacher = classSubjectTeacherDB.GetClassSubjectTeacherById(id);
             //pass subject names
             ViewBag.SubjectName = subjectDB.GetSubjectById(
-                (int)ClassSubjectTeacher.SubjectId).Name;
+                (int)classSubjectTeacher.SubjectId).Name;
             //pass teachers names
             ViewBag.TeacherName = employeeDB.GetTeacherNameById(
-                (int)ClassSubjectTeacher.TeacherId);
+                (int)classSubjectTeacher.TeacherId);
             //pass select list of teacher for dropdownlist
             ViewBag.TeachersSelectList = employeeDB.GetTeachersSelectList();
-            return View(ClassSubjectTeacher);
+            return View(classSubjectTeacher);
         }
 
 

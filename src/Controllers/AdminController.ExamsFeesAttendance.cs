@@ -37,7 +37,6 @@ namespace SchoolManagementSystem.Controllers
             examDB.UpdatePublishAll(0);
             return RedirectToAction("PublishResult");
         }
-        //Controller For Exam Management Complete
 
         #region Marks Management
         public ActionResult EnterMarksExam(string Work, string Date)

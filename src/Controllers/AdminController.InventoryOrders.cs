@@ -47,7 +47,7 @@ namespace SchoolManagementSystem.Controllers
         MarksFormatDB marksFormatDB = new MarksFormatDB();
         HeadingsDB headingsDB = new HeadingsDB();
         ExamGroupSubjectDB examGroupSubjectDB = new ExamGroupSubjectDB();
-        MarksHeadingViewModel marksHeadinViewModel = new MarksHeadingViewModel();
+        MarksHeadingViewModel marksHeadingViewModel = new MarksHeadingViewModel();
         GradeFeeDB gradeFeeDB = new GradeFeeDB();
         StudentMarksDB studentMarksDB = new StudentMarksDB();
      

@@ -110,8 +110,8 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult ShowAllStudentAcceptedLeaveRequests()
         {
-            var acceptedEmployeesLeaves = (new StudentLeavesViewModelDB()).GetAllAcceptedStudentsLeaves();
-            return View(acceptedEmployeesLeaves);
+            var acceptedStudentsLeaves = (new StudentLeavesViewModelDB()).GetAllAcceptedStudentsLeaves();
+            return View(acceptedStudentsLeaves);
         }
         public ActionResult ShowAllStudentRejectedLeaveRequests()
         {

@@ -92,16 +92,16 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult GroupSubjects(int length)
         {
-            string seatCount = Request.Form["SubjectList"];
-            if (seatCount != null)
+            string subjectList = Request.Form["SubjectList"];
+            if (subjectList != null)
             {
-                string[] array = seatCount.Split(',');
-                List<int> seatType = new List<int>();
+                string[] array = subjectList.Split(',');
+                List<int> subjectIds = new List<int>();
                 for (int i = 0; i < array.Length; i++)
                 {
-                    seatType.Add(Convert.ToInt32(array[i]));
+                    subjectIds.Add(Convert.ToInt32(array[i]));
                 }
-                Session["SubjectList"] = seatType;
+                Session["SubjectList"] = subjectIds;
             }
             return RedirectToAction("AddWeightage");
         }
@@ -179,8 +179,8 @@ namespace SchoolManagementSystem.Controllers
 
         public ActionResult PreviewResultCard()
         {
-            marksHeadinViewModel.Set(headingsDB.GetHeading((int)Session["ExamId"]), marksFormatDB.GetMarksFormat((int)Session["ExamId"]), gradeSubjectDB.GetSubjectByGradeId((int)Session["EGradeId"]));
-            return View(marksHeadinViewModel);
+            marksHeadingViewModel.Set(headingsDB.GetHeading((int)Session["ExamId"]), marksFormatDB.GetMarksFormat((int)Session["ExamId"]), gradeSubjectDB.GetSubjectByGradeId((int)Session["EGradeId"]));
+            return View(marksHeadingViewModel);
         }
 
 

@@ -340,8 +340,7 @@ namespace SchoolManagementSystem.Controllers
         /// <returns>View model containign batch details</returns>
         public ActionResult ViewBatchDetails(int Id)
         {
-            int batchId = Convert.ToInt32(Id);
-            return View(batchDB.GetBatchById(batchId));
+            return View(batchDB.GetBatchById(Id));
         }
         #endregion
 
@@ -353,7 +352,7 @@ namespace SchoolManagementSystem.Controllers
         /// <returns>View </returns>
         public ActionResult EditBatch(int Id)
         {
-            return View(batchDB.GetBatchById(Convert.ToInt32(Id)));
+            return View(batchDB.GetBatchById(Id));
         }
 
         /// <summary>

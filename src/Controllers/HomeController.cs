@@ -40,7 +40,6 @@ namespace SchoolManagementSystem.Controllers
         [HttpPost]
         public ActionResult SignIn(String UserName, string Password)
         {
-            String msg = empDB.CheckEmployee(UserName, Password);
             Employee emp = empDB.GetEmployee(UserName, Password);
             if (emp != null)
             {

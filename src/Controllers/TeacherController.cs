@@ -33,7 +33,7 @@ namespace SchoolManagementSystem.Controllers
             ViewBag.Error = TempData["Error"];
             ViewBag.Message = TempData["Message"];
             ViewBag.classList = classDB.GetAllClassSelectListItems();
-            ViewBag.GradeList = gradeDB.GetAllGradesSelectList();;
+            ViewBag.GradeList = gradeDB.GetAllGradesSelectList();
             return View();
         }
         [HttpPost]
@@ -193,7 +193,6 @@ namespace SchoolManagementSystem.Controllers
         {
             if (Session["UserId"] == null)
                 return RedirectToAction("Logout", "Home");
-            int teacherId = (int)Session["UserId"];
             return View();
         }
         [HttpPost]
