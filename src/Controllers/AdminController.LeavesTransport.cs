@@ -243,7 +243,7 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult ViewAllBusesInRoute(int id)
         {
-            List<Bus> buses = (new BusesDB()).getAllBusesInRoute(id);
+            List<Bus> buses = (new BusesDB()).GetAllBusesInRoute(id);
             if (buses == null)
             {
                 return View();

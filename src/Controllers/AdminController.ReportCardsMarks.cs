@@ -111,7 +111,7 @@ namespace SchoolManagementSystem.Controllers
             List<Subject> subjects =null;
             if (Session["SubjectList"] != null)
             {
-                subjects = subjectDB.SeachSubjectsById((List<int>)Session["SubjectList"]);
+                subjects = subjectDB.SearchSubjectsById((List<int>)Session["SubjectList"]);
                 Session["SubjectList"] = null;
             }
             return View(subjects);

@@ -237,7 +237,7 @@ namespace SchoolManagementSystem.Controllers
         }
         public ActionResult DeleteInventoryPackage(int id)
         {
-            new InventoryPackageDB().DeleteInvenotryPackage(id);
+            new InventoryPackageDB().DeleteInventoryPackage(id);
             return RedirectToAction("ListAllInventoryPackage");
         }
         public ActionResult ListAllInventoryPackage()

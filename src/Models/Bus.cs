@@ -21,7 +21,7 @@ namespace SchoolManagementSystem.Models
         public Nullable<int> CurrentNoOfStudents { get; set; }
         public Nullable<int> GradeId { get; set; }
         /// <summary>
-        /// Foreign key for the Route navigation; getAllBusesInRoute filters on this value.
+        /// Foreign key for the Route navigation; GetAllBusesInRoute filters on this value.
         /// </summary>
         public Nullable<int> RootId { get; set; }
     

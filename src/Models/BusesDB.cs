@@ -44,7 +44,7 @@ namespace SchoolManagementSystem.Models
         /// <summary>
         /// Compares against RootId; buses with no route are never returned.
         /// </summary>
-        internal List<Bus> getAllBusesInRoute(int routeId)
+        internal List<Bus> GetAllBusesInRoute(int routeId)
         {
             return DB.Buses.Where(x => x.RootId == routeId).ToList();
         }

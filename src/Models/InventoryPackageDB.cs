@@ -149,7 +149,7 @@ namespace SchoolManagementSystem.Models
             DB.SaveChanges();
         }
 
-        internal void DeleteInvenotryPackage(int id)
+        internal void DeleteInventoryPackage(int id)
         {
             DB.InventoryPackages.Remove(DB.InventoryPackages.Find(id));
             DB.SaveChanges();

@@ -148,7 +148,7 @@ namespace SchoolManagementSystem.Models
 
         }
 
-        internal List<Subject> SeachSubjectsById(List<int> list)
+        internal List<Subject> SearchSubjectsById(List<int> list)
         {
 
             List<Subject> subs = new List<Subject>();
