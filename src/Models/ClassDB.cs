@@ -45,15 +45,15 @@ namespace SchoolManagementSystem.Models
 
         internal string GetClassNameById(int id)
         {
-            var name = DB.Classes.FirstOrDefault(x => x.Id == id);
-            if (name == null)
+            var clas = DB.Classes.FirstOrDefault(x => x.Id == id);
+            if (clas == null)
             {
                 return null;
             }
 
             else
             {
-                return name.ClassName;
+                return clas.ClassName;
             }
 
         }
@@ -95,7 +95,7 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal List<ClassGradeBatchViewModel> GetClassToSelect()
         {
-            List < ClassGradeBatchViewModel > ClassGradeBatchViewModel = new List<ClassGradeBatchViewModel>();
+            List < ClassGradeBatchViewModel > classes = new List<ClassGradeBatchViewModel>();
             var result = from clas in DB.Classes
                          join grad in DB.Grades
                          on clas.GradeId equals
@@ -129,10 +129,10 @@ namespace SchoolManagementSystem.Models
                 temp.ClassName = item.ClassName;
                 temp.Section = item.Section;
                 temp.BatchName = item.Batch;
-                ClassGradeBatchViewModel.Add(temp);
+                classes.Add(temp);
             }
 
-            return ClassGradeBatchViewModel;
+            return classes;
 
         }
         /// <summary>
@@ -161,16 +161,15 @@ namespace SchoolManagementSystem.Models
         }
 
         /// <summary>
-        /// The parameter is matched against GradeId, so this lists the classes in one grade,
-        /// labelled as "ClassName(Section Batch)".
+        /// Lists the classes in one grade, labelled as "ClassName(Section Batch)".
         /// </summary>
-        internal object GetClassSelectListInGrade(int classId)
+        internal object GetClassSelectListInGrade(int gradeId)
         {
          var temp=   from x in DB.Classes
                      join batch in DB.Batches
                      on x.BatchId equals
                      batch.Id
-                         where x.GradeId==classId
+                         where x.GradeId==gradeId
                          select new
                          {
                           Class=x,
@@ -195,9 +194,7 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal int GetGradeId(int ClassId)
         {
-            var classs = DB.Classes.Find(ClassId);
-            var result = classs.GradeId.Value;
-            return result;
+            return DB.Classes.Find(ClassId).GradeId.Value;
         }
 
 
@@ -275,28 +272,19 @@ namespace SchoolManagementSystem.Models
             {
                 foreach (var item in result1)
                 {
-                    var clas = new
-                    {
-                        ClassId = item.ClassId,
-                        GradeId = item.GradeId,
-                        GradeName = item.GradeName,
-                        ClassName = item.ClassName,
-                        BatchId = item.BatchId
-                    };
                     // Takes the first exam found for the class's grade; a class whose grade has no
                     // exam is left out.
-                    var exam = DB.Exams.Where(y => y.GradeId == clas.GradeId).FirstOrDefault();
+                    var exam = DB.Exams.Where(y => y.GradeId == item.GradeId).FirstOrDefault();
                     if (exam == null) continue;
-                    var qm = new {ExamId= exam.Id };
                     Models.ViewModelClasses.PublishExamViewModel temp = new Models.ViewModelClasses.PublishExamViewModel();
-                    temp.Name = clas.GradeName + " (" + clas.ClassName + ")";
+                    temp.Name = item.GradeName + " (" + item.ClassName + ")";
                         // A class with no batch, or a batch no longer stored, is left out.
-                        var batch = clas.BatchId == null ? null : DB.Batches.Find(clas.BatchId);
+                        var batch = item.BatchId == null ? null : DB.Batches.Find(item.BatchId);
                         if (batch == null) continue;
                         temp.BatchName = batch.Name;
                     // A publication record is matched on class, batch and exam together; when none
                     // exists, PublishId and Status keep their defaults on the row.
-                    var exampublish = DB.ExamPublsihs.Where(y => y.ClassId == clas.ClassId && y.BatchId == clas.BatchId && y.ExamId == qm.ExamId).FirstOrDefault();
+                    var exampublish = DB.ExamPublsihs.Where(y => y.ClassId == item.ClassId && y.BatchId == item.BatchId && y.ExamId == exam.Id).FirstOrDefault();
                     if (exampublish!=null)
                     {
                         temp.PublishId = exampublish.Id;

@@ -32,10 +32,10 @@ namespace SchoolManagementSystem.Models
         /// Changes only the teacher; class and subject stay as stored. An unknown Id makes the
         /// lookup null and throws.
         /// </summary>
-        public bool EditTeacherOfSubjectInClass(ClassSubjectTeacher cst1)
+        public bool EditTeacherOfSubjectInClass(ClassSubjectTeacher cst)
         {
-            ClassSubjectTeacher cst2 = DB.ClassSubjectTeachers.Where(x => x.Id == cst1.Id).FirstOrDefault();
-            cst2.TeacherId = cst1.TeacherId;
+            ClassSubjectTeacher cstdb = DB.ClassSubjectTeachers.Where(x => x.Id == cst.Id).FirstOrDefault();
+            cstdb.TeacherId = cst.TeacherId;
             DB.SaveChanges();
             return true;
         }
@@ -43,9 +43,7 @@ namespace SchoolManagementSystem.Models
 
         public ClassSubjectTeacher GetClassSubjectTeacherById(int id)
         {
-            ClassSubjectTeacher CST;
-            CST = DB.ClassSubjectTeachers.Where(x => x.Id == id).FirstOrDefault();
-            return CST;
+            return DB.ClassSubjectTeachers.Where(x => x.Id == id).FirstOrDefault();
         }
 
 

@@ -55,9 +55,9 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal void EditAttendence(string presentEmployees, string lateEmployees,DateTime date)
         {
-            List<EmployeeAttendence> stdList = DB.EmployeeAttendences.Where(x => x.Date == date).ToList();
+            List<EmployeeAttendence> attendList = DB.EmployeeAttendences.Where(x => x.Date == date).ToList();
 
-            foreach (var item in stdList)
+            foreach (var item in attendList)
             {
                 if (presentEmployees.Split(',').Contains("" + item.EmployeeId))
                 {

@@ -173,11 +173,11 @@ namespace SchoolManagementSystem.Models
 }
         }
 
-        internal void SendEmployeeById(string message, string[] str1, int flag)
+        internal void SendEmployeeById(string message, string[] ids, int flag)
         {
-            for (int i = 0; i < str1.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                Employee emp = DB.Employees.Find(Convert.ToInt32(str1[i]));
+                Employee emp = DB.Employees.Find(Convert.ToInt32(ids[i]));
                 if (emp != null && (flag == 1 ? emp.MobileNumber : emp.Email) != null)
                 {
                     string temp = message.Replace("{{employee.fullname}}", emp.FullName);
@@ -244,9 +244,9 @@ namespace SchoolManagementSystem.Models
         }
 
 
-       internal string GetTeacherNameById(int nullable)
+       internal string GetTeacherNameById(int teacherId)
        {
-            return DB.Employees.FirstOrDefault(x => x.Id ==nullable).FullName;
+            return DB.Employees.FirstOrDefault(x => x.Id == teacherId).FullName;
        }
 
        internal Employee SearchEmployee(Employee employee)

@@ -32,14 +32,14 @@ namespace SchoolManagementSystem.Models
             return result;
         }
 
-        internal bool RejectRequest(int leaveId, string StatusDiscriptioin)
+        internal bool RejectRequest(int leaveId, string statusDiscription)
         {
             // Returns false without saving when the id is unknown.
             EmployeeLeave leave = DB.EmployeeLeaves.Find(leaveId);
             if (leave == null)
                 return false;
             leave.Status = false;
-            leave.StatusDiscription = StatusDiscriptioin;
+            leave.StatusDiscription = statusDiscription;
             DB.SaveChanges();
             return true;
         }

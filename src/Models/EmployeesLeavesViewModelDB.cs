@@ -67,7 +67,7 @@ namespace SchoolManagementSystem.Models
 
                                     LeaveReason = leav.Reason,
 
-                                    LeaveDiscriptioin = leav.Discription,
+                                    LeaveDiscription = leav.Discription,
 
                                     LeaveStatus = leav.StatusDiscription,
 
@@ -97,7 +97,7 @@ namespace SchoolManagementSystem.Models
 
                     LeaveReason = item.LeaveReason,
 
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
 
                     LeaveStart = item.LeaveFrom,
 
@@ -151,7 +151,7 @@ namespace SchoolManagementSystem.Models
 
                                     LeaveReason = leav.Reason,
 
-                                    LeaveDiscriptioin = leav.Discription,
+                                    LeaveDiscription = leav.Discription,
 
                                     LeaveStatus = leav.StatusDiscription,
 
@@ -179,7 +179,7 @@ namespace SchoolManagementSystem.Models
 
                     LeaveReason = item.LeaveReason,
 
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
 
                     LeaveStart = item.LeaveFrom,
 
@@ -233,7 +233,7 @@ namespace SchoolManagementSystem.Models
 
                                     LeaveReason = leav.Reason,
 
-                                    LeaveDiscriptioin = leav.Discription,
+                                    LeaveDiscription = leav.Discription,
 
                                     LeaveStatus = leav.StatusDiscription,
 
@@ -261,7 +261,7 @@ namespace SchoolManagementSystem.Models
 
                     LeaveReason = item.LeaveReason,
 
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
 
                     LeaveStart = item.LeaveFrom,
 
@@ -316,7 +316,7 @@ namespace SchoolManagementSystem.Models
 
                                     LeaveReason = leav.Reason,
 
-                                    LeaveDiscriptioin = leav.Discription,
+                                    LeaveDiscription = leav.Discription,
 
                                     LeaveStatus = leav.StatusDiscription,
 
@@ -376,7 +376,7 @@ namespace SchoolManagementSystem.Models
 
                     LeaveReason = item.LeaveReason,
 
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
 
                     LeaveStart = item.LeaveFrom,
 

@@ -23,12 +23,11 @@ namespace SchoolManagementSystem.Models
                 Db.ExamGroupSubjects.Add(obj);
                 Db.SaveChanges();
                 // The children attach to the group just added (SaveChanges has set obj.Id).
-                ExamGroupSubject grada = obj;
                 GroupSubject gs;
                 foreach (var item in ct)
                 {
                      gs = new GroupSubject();
-                    gs.GroupId = grada.Id;
+                    gs.GroupId = obj.Id;
                     gs.SubjectId = item.Id;
                     gs.SubjectName = item.Name;
                     gs.Weight = item.Weight;
@@ -57,9 +56,9 @@ namespace SchoolManagementSystem.Models
             using (var transaction = Db.Database.BeginTransaction())
             try
             {
-                ExamGroupSubject grada = Db.ExamGroupSubjects.Find(obj.Id);
-                grada.Name = obj.Name;
-                grada.BigName = obj.BigName;
+                ExamGroupSubject group = Db.ExamGroupSubjects.Find(obj.Id);
+                group.Name = obj.Name;
+                group.BigName = obj.BigName;
                 Db.SaveChanges();
                 // Existing rows are deleted and saved before the new set is inserted, so an empty
                 // ct leaves the group with no subjects; a failed insert takes the deletes back.

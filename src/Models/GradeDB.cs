@@ -87,10 +87,10 @@ namespace SchoolManagementSystem.Models
             return (from x in DB.Grades select x).ToList();
         }
 
-        internal Grade GetGradeById(int? nullable)
+        internal Grade GetGradeById(int? id)
         {
             // A null argument matches no row, so the result is null.
-            return (from x in DB.Grades where x.Id == nullable select x).FirstOrDefault();
+            return (from x in DB.Grades where x.Id == id select x).FirstOrDefault();
         }
 
         internal List<SelectListItem> GetGradeSelectList()
@@ -135,8 +135,8 @@ namespace SchoolManagementSystem.Models
         internal bool ValidateGradeName(string Name)
         {
             bool valid = true;
-            Grade grades = (from x in DB.Grades where x.Name.Equals(Name) select x).FirstOrDefault();
-            if (grades != null)
+            Grade grade = (from x in DB.Grades where x.Name.Equals(Name) select x).FirstOrDefault();
+            if (grade != null)
             {
                 valid = false;
             }

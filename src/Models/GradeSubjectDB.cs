@@ -40,10 +40,10 @@ namespace SchoolManagementSystem.Models
             // Inner join, so a link row whose subject id matches no subject is dropped; a subject
             // linked twice to the grade appears twice.
             var result = from x in DB.GradeSubjects
-                         join gr in DB.Subjects
-                         on x.SubjectId equals gr.Id
+                         join sub in DB.Subjects
+                         on x.SubjectId equals sub.Id
                          where x.GradeId == GradeId
-                         select gr;
+                         select sub;
 
             return result.ToList();
 
@@ -56,20 +56,20 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         internal object GetSubjectByGrade(int id)
         {
-            List<SelectListItem> chapt = new List<SelectListItem>();
+            List<SelectListItem> subjectList = new List<SelectListItem>();
             var result = from x in DB.GradeSubjects
-                         join gr in DB.Subjects
-                         on x.SubjectId equals gr.Id
+                         join sub in DB.Subjects
+                         on x.SubjectId equals sub.Id
                          where x.GradeId == id
-                         select gr;
+                         select sub;
 
             var ss = result.ToList();
 
             foreach (var item in ss)
             {
-                chapt.Add(new SelectListItem { Text = item.Name, Value = item.Id + "" });
+                subjectList.Add(new SelectListItem { Text = item.Name, Value = item.Id + "" });
             }
-            return chapt;
+            return subjectList;
         }
     }
 }

@@ -60,9 +60,9 @@ namespace SchoolManagementSystem.Models
             return DB.InventoryCategories.Find(id);
         }
 
-        internal string GetCategoryNameById(int p)
+        internal string GetCategoryNameById(int categoryId)
         {
-            var categ = DB.InventoryCategories.FirstOrDefault(x => x.Id == p);
+            var categ = DB.InventoryCategories.FirstOrDefault(x => x.Id == categoryId);
             if (categ == null)
             {
                 return null;

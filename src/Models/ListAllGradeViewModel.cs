@@ -17,7 +17,6 @@ namespace SchoolManagementSystem.Models
 
             List<ListAllGradeViewModel> listGradeViewModel = new List<ListAllGradeViewModel>();
             StudentDB sDB = new StudentDB();
-            GradeDB gDB = new GradeDB();
             Database1Entities DB =new Database1Entities();
             // Inner join, so one row is made per grade-subject pair and grades with no subjects
             // are left out; a grade with three subjects gives three rows.

@@ -36,8 +36,7 @@ namespace SchoolManagementSystem.Models
 
         internal MarksFormat GetMarksFormatById(int id)
         {
-            var a = DB.MarksFormats.Find(id);
-            return a;
+            return DB.MarksFormats.Find(id);
         }
 
         /// <summary>

@@ -8,9 +8,9 @@ namespace SchoolManagementSystem.Models
     public class RoutesDB
     {
         Database1Entities DB = new Database1Entities();
-        public void AddNewRoute(Route root)
+        public void AddNewRoute(Route route)
         {
-            DB.Routes.Add(root);
+            DB.Routes.Add(route);
             DB.SaveChanges();
         }
         public List<Route> GetAllRoutes()
@@ -36,10 +36,10 @@ namespace SchoolManagementSystem.Models
             return selectList;
         }
 
-        internal string GetRouteNameById(int p)
+        internal string GetRouteNameById(int routeId)
         {
             // This throws when no route has the given id, because Find returns null.
-            return DB.Routes.Find(p).Name;
+            return DB.Routes.Find(routeId).Name;
         }
 
         internal Route GetRouteById(int id)

@@ -9,11 +9,11 @@ namespace SchoolManagementSystem.Models
         {
             string sUserName = "YOUR_SMS_USERNAME";
             string sPassword = "YOUR_SMS_PASSWORD";
-            string sSenserName = "Al-Torroto";
+            string sSenderName = "Al-Torroto";
             string sData =
                       "UserName=" + sUserName +
                       "&Password=" + sPassword +
-                      "&SenderName=" + sSenserName +
+                      "&SenderName=" + sSenderName +
                       "&Message=" + WebUtility.UrlEncode(sMessage) +
                       " &Mobiles=" + WebUtility.UrlEncode(sMobiles);
             try
@@ -22,12 +22,12 @@ namespace SchoolManagementSystem.Models
                 HttpWebRequest oRequest = WebRequest.Create(url) as HttpWebRequest;
                 oRequest.Method = "POST";
                 oRequest.ContentType = "application/x-www-form-urlencoded";
-                byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(sData.ToString());
+                byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(sData);
                 oRequest.ContentLength = byteArray.Length;
 
-                using (Stream ooStream = oRequest.GetRequestStream())
+                using (Stream oStream = oRequest.GetRequestStream())
                 {
-                    ooStream.Write(byteArray, 0, byteArray.Length);
+                    oStream.Write(byteArray, 0, byteArray.Length);
                 }
                 using (HttpWebResponse oResponse = oRequest.GetResponse() as HttpWebResponse)
                 {

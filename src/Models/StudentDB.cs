@@ -365,12 +365,12 @@ namespace SchoolManagementSystem.Models
         /// This function is used to send Email to specific list of student
         /// </summary>
         /// <param name="message">message need to be sent</param>
-        /// <param name="str1">ids of student to whom message needs to be sent</param>
-        internal void SendStudentById(string message, string[] str1, int flag)
+        /// <param name="ids">ids of student to whom message needs to be sent</param>
+        internal void SendStudentById(string message, string[] ids, int flag)
         {
-            for (int i = 0; i < str1.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                Student std = DB.Students.Find(Convert.ToInt32(str1[i]));
+                Student std = DB.Students.Find(Convert.ToInt32(ids[i]));
                 if (std != null && (flag == 1 ? std.MobileNumber : std.Email) != null)
                 {
                     string str = message.Replace("{{parent.Name}}", std.FatherName);
@@ -404,11 +404,11 @@ namespace SchoolManagementSystem.Models
             }
 
         }
-        internal void SendParentById(string message, string[] str1, int flag)
+        internal void SendParentById(string message, string[] ids, int flag)
         {
-            for (int i = 0; i < str1.Length; i++)
+            for (int i = 0; i < ids.Length; i++)
             {
-                Student std = DB.Students.Find(Convert.ToInt32(str1[i]));
+                Student std = DB.Students.Find(Convert.ToInt32(ids[i]));
                 if (std != null && (flag == 1 ? std.FatherMobile : std.FatherEmail) != null)
                 {
                     string str = message.Replace("{{parent.Name}}", std.FatherName);
@@ -569,9 +569,9 @@ namespace SchoolManagementSystem.Models
             return null;
         }
 
-        internal string GetStudentNameById(int p)
+        internal string GetStudentNameById(int studentId)
         {
-            string str = DB.Students.Where(x => x.Id == p).Select(x => x.UserName).First();
+            string str = DB.Students.Where(x => x.Id == studentId).Select(x => x.UserName).First();
             return str;
         }
 

@@ -10,33 +10,33 @@ namespace SchoolManagementSystem.Models
         Database1Entities DB = new Database1Entities();
        internal List<StudentGradeFee> GetGradeFeeList(int gradeId)
         {
-            var issueBook = from x in DB.StudentGradeFees
+            var studentGradeFees = from x in DB.StudentGradeFees
                             join y in DB.GradeFees on x.GradeFeeId equals y.Id
                             where y.GradeId == gradeId
                             select x;
-            return issueBook.ToList();
+            return studentGradeFees.ToList();
         }
         internal void UpdateStudentGradeFee(StudentGradeFee studentGradeFee, DateTime nextDueDate)
         {
-            StudentGradeFee SubGradeFee = DB.StudentGradeFees.Find(studentGradeFee.Id);
+            StudentGradeFee storedGradeFee = DB.StudentGradeFees.Find(studentGradeFee.Id);
 
-            if (SubGradeFee != null)
+            if (storedGradeFee != null)
             {
                 if (studentGradeFee.Paid != null)
                 {
                     #region Update
-                    SubGradeFee.Mode = studentGradeFee.Mode;
+                    storedGradeFee.Mode = studentGradeFee.Mode;
 
-                    SubGradeFee.Paid = (SubGradeFee.Paid ?? 0) + studentGradeFee.Paid;
+                    storedGradeFee.Paid = (storedGradeFee.Paid ?? 0) + studentGradeFee.Paid;
                     double discount = 0;
-                    if (SubGradeFee.Discount != null)
+                    if (storedGradeFee.Discount != null)
                     {
-                        discount = (double)SubGradeFee.Discount;
+                        discount = (double)storedGradeFee.Discount;
                     }
 
-                    SubGradeFee.RemainingAmount = SubGradeFee.GradeFee.Amount - SubGradeFee.Paid 
+                    storedGradeFee.RemainingAmount = storedGradeFee.GradeFee.Amount - storedGradeFee.Paid 
                         - discount;
-                    SubGradeFee.DueDate = nextDueDate; 
+                    storedGradeFee.DueDate = nextDueDate; 
                     #endregion
                     DB.SaveChanges();
                 }

@@ -37,7 +37,7 @@ namespace SchoolManagementSystem.Models
             return list;
         }
 
-        internal bool RejectRequest(int leaveId , string StatusDiscriptioin)
+        internal bool RejectRequest(int leaveId , string statusDiscription)
         {
             StudentLeave studentLeave = DB.StudentLeaves.Find(leaveId);
             if (studentLeave == null)
@@ -46,12 +46,12 @@ namespace SchoolManagementSystem.Models
             }
             // False marks a rejection; a missing id returns false and nothing is saved.
             studentLeave.Status = false;
-            studentLeave.StatusDiscription = StatusDiscriptioin;
+            studentLeave.StatusDiscription = statusDiscription;
             DB.SaveChanges();
           return true;
         }
 
-        internal bool ApproveRequest(int leaveId , string StatusDiscriptioin)
+        internal bool ApproveRequest(int leaveId , string statusDiscription)
         {
             StudentLeave studentLeave = DB.StudentLeaves.Find(leaveId);
             if (studentLeave == null)
@@ -61,7 +61,7 @@ namespace SchoolManagementSystem.Models
             // Approval can overwrite an earlier rejection, and the new reason replaces the old
             // one.
             studentLeave.Status = true;
-            studentLeave.StatusDiscription = StatusDiscriptioin;
+            studentLeave.StatusDiscription = statusDiscription;
 
             DB.SaveChanges();
             return true;

@@ -28,7 +28,7 @@ namespace SchoolManagementSystem.Models
                      where leav.LeaveStart <= todayDate && leav.LeaveEnd >= todayDate
                      && leav.Status==null
                      select new { LeaveId = leav.Id, StudentId = std.Id, StudentName = std.FirstName + " " +
-                     std.SecondName + " " + std.ThirdName + " " + std.FourthName, LeaveReason = leav.Reason, LeaveDiscriptioin = leav.Discription,
+                     std.SecondName + " " + std.ThirdName + " " + std.FourthName, LeaveReason = leav.Reason, LeaveDiscription = leav.Discription,
                          LeaveStatus = leav.StatusDiscription, LeaveFrom = leav.LeaveStart, leav.LeaveEnd}).ToList();
 
 
@@ -42,7 +42,7 @@ namespace SchoolManagementSystem.Models
                      StudentId = item.StudentId,
                     StudentName=item.StudentName,
                     LeaveReason=item.LeaveReason,
-                    Discription=item.LeaveDiscriptioin,
+                    Discription=item.LeaveDiscription,
                     LeaveStart=item.LeaveFrom,
                     LeaveEnd=item.LeaveEnd,
                     StatusDiscription=item.LeaveStatus
@@ -73,7 +73,7 @@ namespace SchoolManagementSystem.Models
                                  StudentName = std.FirstName + " " +
                           std.SecondName + " " + std.ThirdName + " " + std.FourthName,
                                  LeaveReason = leav.Reason,
-                                 LeaveDiscriptioin = leav.Discription,
+                                 LeaveDiscription = leav.Discription,
                                  LeaveStatus = leav.StatusDiscription,
                                  LeaveFrom = leav.LeaveStart,
                                  leav.LeaveEnd
@@ -87,7 +87,7 @@ namespace SchoolManagementSystem.Models
                     StudentId = item.StudentId,
                     StudentName = item.StudentName,
                     LeaveReason = item.LeaveReason,
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
                     LeaveStart = item.LeaveFrom,
                     LeaveEnd = item.LeaveEnd,
                     StatusDiscription = item.LeaveStatus
@@ -116,7 +116,7 @@ namespace SchoolManagementSystem.Models
                                  StudentName = std.FirstName + " " +
                           std.SecondName + " " + std.ThirdName + " " + std.FourthName,
                                  LeaveReason = leav.Reason,
-                                 LeaveDiscriptioin = leav.Discription,
+                                 LeaveDiscription = leav.Discription,
                                  LeaveStatus = leav.StatusDiscription,
                                  LeaveFrom = leav.LeaveStart,
                                  leav.LeaveEnd
@@ -130,7 +130,7 @@ namespace SchoolManagementSystem.Models
                     StudentId = item.StudentId,
                     StudentName = item.StudentName,
                     LeaveReason = item.LeaveReason,
-                    Discription = item.LeaveDiscriptioin,
+                    Discription = item.LeaveDiscription,
                     LeaveStart = item.LeaveFrom,
                     LeaveEnd = item.LeaveEnd,
                     StatusDiscription = item.LeaveStatus
