@@ -82,7 +82,7 @@ namespace SchoolManagementSystem.Controllers
             the val variable = 349 which is a secret code,
              so that AdminController can know where its supposed to redirect the admin.
              However, if the editing is done on the AddSubjectsInGrade.cshtml,
-             the va variable = 455 which is also a secret code*/
+             the val variable = 455 which is also a secret code*/
             if (editValue == 349)
                 return RedirectToAction("ListAllGrades");
             else if (editValue == 455)

@@ -16,10 +16,10 @@ namespace SchoolManagementSystem.Controllers
         {
             if (ct != null)
             {
-                foreach (MarksFormat temp in ct)
+                foreach (MarksFormat format in ct)
                 {
-                    temp.ExamId = (int)Session["ExamId"];
-                    marksFormatDB.AddMarkFormat(temp);
+                    format.ExamId = (int)Session["ExamId"];
+                    marksFormatDB.AddMarkFormat(format);
                 }
             }
             return RedirectToAction("EditHeadings");
@@ -127,9 +127,9 @@ namespace SchoolManagementSystem.Controllers
             eg.ExamId = (int)Session["ExamId"];
             string biggerName = "";
             int count=1;
-            foreach (SubjectCheckViewModel temp in ct)
+            foreach (SubjectCheckViewModel subject in ct)
             {
-                biggerName += temp.Name;
+                biggerName += subject.Name;
                 if (count < ct.Count)
                 {
                     biggerName += "-";
@@ -163,9 +163,9 @@ namespace SchoolManagementSystem.Controllers
             eg.Name = GroupName;
             string biggerName = "";
             int count = 1;
-            foreach (SubjectCheckViewModel temp in ct)
+            foreach (SubjectCheckViewModel subject in ct)
             {
-                biggerName += temp.Name;
+                biggerName += subject.Name;
                 if (count < ct.Count)
                 {
                     biggerName += "-";
@@ -223,16 +223,16 @@ namespace SchoolManagementSystem.Controllers
             List<MarksFormat> marks = new List<MarksFormat>();
             if (ct != null)
             {
-                foreach (MarksFormat temp in ct)
+                foreach (MarksFormat posted in ct)
                 {
-                    MarksFormat newTemp=new MarksFormat();
-                    newTemp.Id=temp.Id;
-                    newTemp.Name=temp.Name;
-                    newTemp.TotalMarks=temp.TotalMarks;
-                    newTemp.PassingP=temp.PassingP;
-                    newTemp.Type=temp.Type;
-                    newTemp.ExamId = temp.ExamId;
-                    marks.Add(newTemp);
+                    MarksFormat format=new MarksFormat();
+                    format.Id=posted.Id;
+                    format.Name=posted.Name;
+                    format.TotalMarks=posted.TotalMarks;
+                    format.PassingP=posted.PassingP;
+                    format.Type=posted.Type;
+                    format.ExamId = posted.ExamId;
+                    marks.Add(format);
                 }
                 marksFormatDB.EditMarksFormat(marks);
             }
