@@ -83,9 +83,9 @@ namespace SchoolManagementSystem.Models
             var arr = items.Split(new[] { ',' });
             foreach (var item in arr)
             {
-                var iitem = DB.InventoryItems.Find(int.Parse(item));
+                var inventoryItem = DB.InventoryItems.Find(int.Parse(item));
                 // There is no floor here, so a quantity of 0 becomes -1.
-                iitem.Quantity -= 1;
+                inventoryItem.Quantity -= 1;
                 DB.SaveChanges();
             }
         }

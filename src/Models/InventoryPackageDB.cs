@@ -29,12 +29,12 @@ namespace SchoolManagementSystem.Models
                         grade => grade.Id,
                         (iPack, grade) => new { iPack, grade });
 
-            var templst = joinedTable
+            var packages = joinedTable
                        .Where(p => p.grade.Id == gradeId)
                        .Select(pc => new { pc.grade, pc.iPack })
                        .ToList();
             
-            foreach (var t in templst)
+            foreach (var t in packages)
             {
                 // ItemList is a comma-separated list of item ids; every entry has to parse as an
                 // int and name an existing item, or this throws.
@@ -44,10 +44,10 @@ namespace SchoolManagementSystem.Models
                 {
                     // A new InventoryItemDB, and with it a new context, is made for each item id
                     // in the list.
-                    var iitem = new InventoryItemDB().GetItemById(int.Parse(item));
+                    var inventoryItem = new InventoryItemDB().GetItemById(int.Parse(item));
                     // The result is names separated by spaces, with one trailing space, for
                     // example "Book Pen ".
-                    str = str + iitem.ItemName + " ";
+                    str = str + inventoryItem.ItemName + " ";
                 }
                 list.Add(new InventoryPackageViewModel
                 {
@@ -74,11 +74,11 @@ namespace SchoolManagementSystem.Models
                         grade => grade.Id,
                         (iPack, grade) => new { grade, iPack });
 
-            var templst = joinedTable
+            var packages = joinedTable
                        .Select(pc => new { pc.grade, pc.iPack })
                        .ToList();
 
-            foreach (var t in templst)
+            foreach (var t in packages)
             {
                 var items = t.iPack.ItemList.Split(new[] { ',' });
                 // The result looks like "|Shirt M | Pen  | ". The size part is empty text for
@@ -87,15 +87,15 @@ namespace SchoolManagementSystem.Models
                 var canOrder = true;
                 foreach (var item in items)
                 {
-                    var iitem = new InventoryItemDB().GetItemById(int.Parse(item));
+                    var inventoryItem = new InventoryItemDB().GetItemById(int.Parse(item));
                     // One item with zero or negative stock marks the whole package as not
                     // orderable, and the loop still goes on to build the names.
-                    if (iitem.Quantity <= 0)
+                    if (inventoryItem.Quantity <= 0)
                     {
                         canOrder = false;
                         
                     }
-                    str = str + iitem.ItemName + " " + iitem.UniformSize + " | ";
+                    str = str + inventoryItem.ItemName + " " + inventoryItem.UniformSize + " | ";
                 }
                 list.Add(new InventoryPackageViewModel
                 {

@@ -24,13 +24,13 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         public List<StudentInvoiceViewModel> GetAllFeeDefaulters()
         {
-            var list = DB.Students.Select(x => x).ToList();
-            var list2 = new List<StudentInvoiceViewModel>();
+            var students = DB.Students.Select(x => x).ToList();
+            var invoices = new List<StudentInvoiceViewModel>();
             double totalFeePaid = 0;
             double totalFeeRemaining = 0;
             DateTime? studentDueDate = null;
 
-            foreach (var item in list)
+            foreach (var item in students)
             {
                 // Totals are reset for each student so sums never carry over from the previous
                 // student.
@@ -85,10 +85,10 @@ namespace SchoolManagementSystem.Models
                 // A student with no fee rows, or with every remaining amount null or zero, is
                 // never listed.
                 if (totalFeeRemaining > 0 && (studentDueDate == null || studentDueDate <= DateTime.Now))
-                    list2.Add(new StudentInvoiceViewModel { StudentId = item.Id, StudentName = item.UserName, GradeName = item.Grade, MobileNumber = item.MobileNumber, DueDate = studentDueDate, Paid = totalFeePaid, RemainingAmount = totalFeeRemaining });
+                    invoices.Add(new StudentInvoiceViewModel { StudentId = item.Id, StudentName = item.UserName, GradeName = item.Grade, MobileNumber = item.MobileNumber, DueDate = studentDueDate, Paid = totalFeePaid, RemainingAmount = totalFeeRemaining });
             }
 
-            return list2;
+            return invoices;
         }
 
         /// <summary>
@@ -97,12 +97,12 @@ namespace SchoolManagementSystem.Models
         /// </summary>
         public List<StudentInvoiceViewModel> GetAllStudentsInvoice()
         {
-            var list = DB.Students.Select(x => x).ToList();
+            var students = DB.Students.Select(x => x).ToList();
             double totalFeePaid = 0;
             double totalFeeRemaining = 0;
-            var list2 = new List<StudentInvoiceViewModel>();
+            var invoices = new List<StudentInvoiceViewModel>();
 
-            foreach(var item in list)
+            foreach(var item in students)
             {
                 var FeeList = DB.StudentGradeFees.Where(x => x.StudentId == item.Id).ToList();
 
@@ -132,14 +132,14 @@ namespace SchoolManagementSystem.Models
                     }
                 }
 
-                list2.Add(new StudentInvoiceViewModel { StudentId = item.Id,StudentName = item.UserName, GradeName = item.Grade, MobileNumber = item.MobileNumber, Paid = totalFeePaid, RemainingAmount = totalFeeRemaining});
+                invoices.Add(new StudentInvoiceViewModel { StudentId = item.Id,StudentName = item.UserName, GradeName = item.Grade, MobileNumber = item.MobileNumber, Paid = totalFeePaid, RemainingAmount = totalFeeRemaining});
                 // Totals are reset only after the row is added, so the first student relies on the
                 // initial zero values.
                 totalFeePaid = 0;
                 totalFeeRemaining = 0;
             }
 
-            return list2;
+            return invoices;
         }
     }
 }
