@@ -36,7 +36,6 @@ namespace SchoolManagementSystem.Models
             {
                 throw;
             }
-            return g;
 
         }
 

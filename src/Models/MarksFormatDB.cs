@@ -31,7 +31,6 @@ namespace SchoolManagementSystem.Models
             {
                 throw;
             }
-            return Mark;
         }
 
         internal MarksFormat GetMarksFormatById(int id)
